@@ -1,0 +1,106 @@
+using System;
+using System.Web.UI;
+
+namespace Valbeto.Evolution.ControlPanel.Controls
+{
+    /// <summary>
+    /// Copies the current tab and nav item from the request items into the query string, where the
+    /// getters read them.
+    /// </summary>
+    public class ControlPanelSelectedNavigation : Control
+    {
+        protected string SelectedTabQueryStringKey = "cps_t1";
+        protected string SelectedTabQueryStringKey2 = "cps_t2";
+        protected string SelectedTabQueryStringKey3 = "cps_t3";
+        protected string SelectedNavItemQueryStringKey = "cps_mi1";
+        protected override void OnInit(EventArgs e)
+        {
+            object value = ApiContext.Instance.Context.Items["CurrentTab"];
+            if (value != null)
+            {
+                this.SelectedTab = value as string;
+            }
+
+            object value2 = ApiContext.Instance.Context.Items["CurrentTab2"];
+            if (value2 != null)
+            {
+                this.SelectedTab2 = value2 as string;
+            }
+
+            object value3 = ApiContext.Instance.Context.Items["CurrentTab3"];
+            if (value3 != null)
+            {
+                this.SelectedTab3 = value3 as string;
+            }
+
+            object value4 = ApiContext.Instance.Context.Items["CurrentNavItem"];
+            if (value4 != null)
+            {
+                this.SelectedNavItem = value4 as string;
+            }
+
+        }
+
+        public string SelectedTab
+        {
+            get
+            {
+                return Page.Request[this.SelectedTabQueryStringKey];
+            }
+            set
+            {
+                if (value != null)
+                {
+                    // Writing to Request.QueryString only works if the collection has been made
+                    // writable, which the code shown here does not do.
+                    Page.Request.QueryString[this.SelectedTabQueryStringKey] = value;
+                }
+            }
+        }
+
+        public string SelectedTab2
+        {
+            get
+            {
+                return Page.Request[this.SelectedTabQueryStringKey2];
+            }
+            set
+            {
+                if (value != null)
+                {
+                    Page.Request.QueryString[this.SelectedTabQueryStringKey2] = value;
+                }
+            }
+        }
+
+        public string SelectedTab3
+        {
+            get
+            {
+                return Page.Request[this.SelectedTabQueryStringKey3];
+            }
+            set
+            {
+                if (value != null)
+                {
+                    Page.Request.QueryString[this.SelectedTabQueryStringKey3] = value;
+                }
+            }
+        }
+
+        public string SelectedNavItem
+        {
+            get
+            {
+                return Page.Request[this.SelectedNavItemQueryStringKey];
+            }
+            set
+            {
+                if (value != null)
+                {
+                    Page.Request.QueryString[this.SelectedNavItemQueryStringKey] = value;
+                }
+            }
+        }
+    }
+}

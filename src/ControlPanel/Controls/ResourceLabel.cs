@@ -1,0 +1,31 @@
+using System.ComponentModel;
+using System.Web.UI;
+using Valbeto.Evolution.ControlPanel.Controls.Base;
+
+namespace Valbeto.Evolution.ControlPanel.Controls
+{
+	/// <summary>
+    /// Creates an HTML <label> tag of the provided resource name.
+	/// </summary>
+    public class ResourceLabel : Valbeto.Evolution.ControlPanel.Controls.Base.ResourceLabel
+	{
+
+        #region Properties
+
+		/// <summary>
+		/// Gets or sets the name of the resource file.  This will reset the application's
+		/// cached <see cref="Valbeto.Glow.Resources.ResourceManager">resource manager</see>.
+		/// </summary>
+		[Bindable(true),
+		Category("Appearance"),
+		DefaultValue("ControlPanelResources.xml"),
+		Description("Gets or sets the name of the resource file.")]
+		override public string ResourceFile
+		{
+			get { return base.ResourceFile; }
+			set { base.ResourceFile = value; }
+		}
+
+		#endregion //Properties
+	}
+}

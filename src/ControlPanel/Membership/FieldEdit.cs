@@ -1,0 +1,75 @@
+using System;
+using System.Text;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using Valbeto.Evolution.Components;
+using Valbeto.Evolution.ControlPanel.Controls;
+using Valbeto.Evolution.ControlPanel.UI;
+using Valbeto.Evolution.Controls;
+
+namespace Valbeto.Evolution.ControlPanel.Membership
+{
+    public partial class FieldEdit : BaseMembershipPage
+    {
+        #region aspx controls
+        protected FieldChoices FieldChoices1;
+        protected ResourceLinkButton SaveButton;
+        protected TextBox Name;
+        protected TextBox InternalName;
+        protected YesNoRadioButtonList IsSearchable;
+        protected DropDownList FieldType;
+        protected HtmlGenericControl FieldChoicesContainer;
+        protected String JS_MultipleChoiceFieldTypes;
+        protected CustomValidator internalNameValidator;
+        protected StatusMessage status;
+        protected ContentFragmentTokenStringControl fieldName;
+        protected CustomValidator fieldNameValidator;
+        #endregion
+
+        protected override void OnInit(EventArgs e)
+        {
+            SaveButton.Click += new EventHandler(SaveButton_Click);
+
+            BreadCrumbs = new string[][]
+                              {
+                                  new string[]
+                                      {
+                                          ResourceManager.GetString("global_home"), SiteUrls.Instance().ControlPanelHome
+                                      },
+                                  new string[]
+                                      {
+                                          ResourceManager.GetString("userControlPanelHome_Users"),
+                                          SiteUrls.Instance().ControlPanelMembership
+                                      },
+                                  new string[]
+                                      {
+                                          ResourceManager.GetString("userControlPanelHome_Fields"),
+                                          BreadCrumbs.RemoveLast()
+                                      }
+                              };
+
+            // Builds a JS array of the multiple-choice type numbers for the client script.
+            this.JS_MultipleChoiceFieldTypes = "[" + (int)UserProfileFieldType.Dropdown + ", " + (int)UserProfileFieldType.Radio + ", " + (int)UserProfileFieldType.Checkbox + "]";
+
+            if (!IsPostBack)
+            {
+                UserProfileField field = GetUserProfileField();
+                Name.Text = field.Name;
+                InternalName.Text = field.InternalName;
+                // The original internal name is kept across postbacks.
+                ViewState["originalInternalName"] = field.InternalName;
+                FieldType.SelectedIndex = FieldType.Items.IndexOf(FieldType.Items.FindByValue(((int)field.FieldType).ToString()));
+                IsSearchable.Value = field.IsSearchable;
+
+                if (field.IsMultipleChoice)
+                    FieldChoices1.DataSource = field;
+            }
+        }
+
+        protected void Bind()
+        {
+            fieldName.ContentFragment = GetUserProfileField();
+        }
+    }
+}
