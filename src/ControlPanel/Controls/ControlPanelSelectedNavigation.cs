@@ -4,8 +4,8 @@ using System.Web.UI;
 namespace Valbeto.Evolution.ControlPanel.Controls
 {
     /// <summary>
-    /// Copies the current tab and nav item from the request items into the query string, where the
-    /// getters read them.
+    /// Keeps the current tab and nav item from the request items, which the getters return before
+    /// the query string's values.
     /// </summary>
     public class ControlPanelSelectedNavigation : Control
     {
@@ -45,15 +45,13 @@ namespace Valbeto.Evolution.ControlPanel.Controls
         {
             get
             {
-                return Page.Request[this.SelectedTabQueryStringKey];
+                return (string)ViewState[this.SelectedTabQueryStringKey] ?? Page.Request[this.SelectedTabQueryStringKey];
             }
             set
             {
                 if (value != null)
                 {
-                    // Writing to Request.QueryString only works if the collection has been made
-                    // writable, which the code shown here does not do.
-                    Page.Request.QueryString[this.SelectedTabQueryStringKey] = value;
+                    ViewState[this.SelectedTabQueryStringKey] = value;
                 }
             }
         }
@@ -62,13 +60,13 @@ namespace Valbeto.Evolution.ControlPanel.Controls
         {
             get
             {
-                return Page.Request[this.SelectedTabQueryStringKey2];
+                return (string)ViewState[this.SelectedTabQueryStringKey2] ?? Page.Request[this.SelectedTabQueryStringKey2];
             }
             set
             {
                 if (value != null)
                 {
-                    Page.Request.QueryString[this.SelectedTabQueryStringKey2] = value;
+                    ViewState[this.SelectedTabQueryStringKey2] = value;
                 }
             }
         }
@@ -77,13 +75,13 @@ namespace Valbeto.Evolution.ControlPanel.Controls
         {
             get
             {
-                return Page.Request[this.SelectedTabQueryStringKey3];
+                return (string)ViewState[this.SelectedTabQueryStringKey3] ?? Page.Request[this.SelectedTabQueryStringKey3];
             }
             set
             {
                 if (value != null)
                 {
-                    Page.Request.QueryString[this.SelectedTabQueryStringKey3] = value;
+                    ViewState[this.SelectedTabQueryStringKey3] = value;
                 }
             }
         }
@@ -92,13 +90,13 @@ namespace Valbeto.Evolution.ControlPanel.Controls
         {
             get
             {
-                return Page.Request[this.SelectedNavItemQueryStringKey];
+                return (string)ViewState[this.SelectedNavItemQueryStringKey] ?? Page.Request[this.SelectedNavItemQueryStringKey];
             }
             set
             {
                 if (value != null)
                 {
-                    Page.Request.QueryString[this.SelectedNavItemQueryStringKey] = value;
+                    ViewState[this.SelectedNavItemQueryStringKey] = value;
                 }
             }
         }

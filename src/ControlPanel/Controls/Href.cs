@@ -19,6 +19,12 @@ namespace Valbeto.Evolution.ControlPanel.Controls
             base.Render(writer);
 		}
 
+		public string Url
+		{
+			get { return NavigateUrl; }
+			set { NavigateUrl = value; }
+		}
+
 		#region ResourceControl specific stuff
 
 		/// <summary>

@@ -21,11 +21,11 @@ namespace Valbeto.Evolution.ControlPanel.Controls
         /// </summary>
         public static IText Create(Control cntrl)
         {
-            if (typeof(Valbeto.Glow.ControlPanel.Controls.ResourceLabel).IsAssignableFrom(cntrl.GetType()))
+            if (typeof(ResourceLabel).IsAssignableFrom(cntrl.GetType()))
             {
                 return new ResourceLabelWrapper(cntrl);
             }
-            else if (typeof(Valbeto.Glow.ControlPanel.Controls.ResourceLiteral).IsAssignableFrom(cntrl.GetType()))
+            else if (typeof(ResourceControl).IsAssignableFrom(cntrl.GetType()))
             {
                 return new ResourceLiteralWrapper(cntrl);
             }

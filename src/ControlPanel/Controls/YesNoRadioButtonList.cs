@@ -38,6 +38,21 @@ namespace Valbeto.Evolution.ControlPanel.Controls
 			}
 		}
 
+		/// <summary>
+		/// Null when nothing is selected; setting null clears the selection.
+		/// </summary>
+		public bool? Value
+		{
+			get { return this.SelectedItem == null ? (bool?)null : this.SelectedValue; }
+			set
+			{
+				if (value == null)
+					this.ClearSelection();
+				else
+					this.SelectedValue = value.Value;
+			}
+		}
+
 		public bool SelectedValue
 		{
 			get

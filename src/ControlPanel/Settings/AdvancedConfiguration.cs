@@ -4,6 +4,8 @@ using Valbeto.Evolution.Components;
 using Valbeto.Evolution.ControlPanel.Controls;
 using Valbeto.Evolution.ControlPanel.UI;
 using Valbeto.Evolution.Controls;
+using ResourceControl = Valbeto.Evolution.ControlPanel.Controls.ResourceControl;
+using ResourceLinkButton = Valbeto.Evolution.ControlPanel.Controls.ResourceLinkButton;
 
 namespace Valbeto.Evolution.ControlPanel.Settings
 {
@@ -33,6 +35,7 @@ namespace Valbeto.Evolution.ControlPanel.Settings
         override protected void OnInit(EventArgs e)
         {
             SaveButton.Click += new EventHandler(SaveButton_Click);
+            DataBinding += delegate { Bind(); };
 
             BreadCrumbs = new string[][]
                               {

@@ -39,6 +39,7 @@ namespace Valbeto.Evolution.ControlPanel.Settings
         {
             SaveButton.Click += new EventHandler(SaveButton_Click);
             TermsOfServiceLastUpdatedDateButton.Click += new EventHandler(TermsOfServiceLastUpdatedDateButton_Click);
+            DataBinding += delegate { Bind(); };
 
             BreadCrumbs = new string[][]
                               {
@@ -63,9 +64,9 @@ namespace Valbeto.Evolution.ControlPanel.Settings
         {
             SiteSettings settings = Valbeto.Evolution.Configuration.Settings.SystemCurrentSettings;
 
-            // Name and description are encoded for display and encoded again on save.
-            SiteName.Text = Server.HtmlEncode(settings.SiteName);
-            SiteDescription.Text = Server.HtmlEncode(settings.Description);
+            // Name and description are stored encoded and shown decoded, so a save keeps them.
+            SiteName.Text = Server.HtmlDecode(settings.SiteName);
+            SiteDescription.Text = Server.HtmlDecode(settings.Description);
             SiteUrl.Text = settings.SiteUrl;
 
             // Must be set before GetTranslatedSafeTime is called below, since that call depends on

@@ -25,7 +25,7 @@ namespace Valbeto.Evolution.Web.Modules
 		public void Load(IServiceLocator controller)
 		{
 
-			var coreConfig = DynamicConfiguration.Instance[Valbeto.Evolution.ControlPanel.ConfigIds.CoreConfigurationId];
+			var coreConfig = Valbeto.DynamicConfiguration.Components.DynamicConfiguration.Instance[Valbeto.Evolution.ControlPanel.ConfigIds.CoreConfigurationId];
 			if (coreConfig != null)
 			{
 				// Only the exact string "1", in any case, picks the deluxe template; any other or

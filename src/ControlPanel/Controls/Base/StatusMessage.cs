@@ -51,6 +51,12 @@ namespace Valbeto.Evolution.ControlPanel.Controls.Base
             }
         }
 
+        public StatusMessageType MessageType
+        {
+            get { return this.Success ? StatusMessageType.Success : StatusMessageType.Error; }
+            set { this.Success = value == StatusMessageType.Success; }
+        }
+
         public bool IsLicenseMessage
         {
             get

@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Valbeto.Evolution.Extensibility.Version1;
+
+namespace Valbeto.Evolution
+{
+    /// <summary>
+    /// The service locator: holds the program's own implementations and loads every service
+    /// module of the assembly on first use.
+    /// </summary>
+    public class Context : IServiceLocator
+    {
+        static readonly Lazy<Context> current = new Lazy<Context>(() => new Context());
+
+        readonly Dictionary<Type, object> services = new Dictionary<Type, object>();
+
+        Context()
+        {
+            foreach (var type in typeof(Context).Assembly.GetTypes().Where(t => typeof(IServiceModule).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract))
+                ((IServiceModule)Activator.CreateInstance(type)).Load(this);
+        }
+
+        public static Context Current { get { return current.Value; } }
+
+        public T Resolve<T>()
+        {
+            object service;
+            return services.TryGetValue(typeof(T), out service) ? (T)service : default(T);
+        }
+    }
+
+    /// <summary>
+    /// The API's view of the current request.
+    /// </summary>
+    public class ApiContext
+    {
+        static readonly ApiContext instance = new ApiContext();
+
+        public static ApiContext Instance { get { return instance; } }
+
+        public ApiRequestContext Context { get { return System.Web.HttpContext.Current == null ? null : new ApiRequestContext(System.Web.HttpContext.Current.Items); } }
+    }
+
+    public class ApiRequestContext
+    {
+        public ApiRequestContext(System.Collections.IDictionary items)
+        {
+            Items = items;
+        }
+
+        public System.Collections.IDictionary Items { get; private set; }
+
+        public object DataItem { get { return Items["DataItem"]; } }
+    }
+}

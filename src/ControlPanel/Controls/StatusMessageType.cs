@@ -1,0 +1,8 @@
+namespace Valbeto.Evolution.ControlPanel.Controls
+{
+    public enum StatusMessageType
+    {
+        Success,
+        Error
+    }
+}

@@ -1,0 +1,29 @@
+using System;
+using Valbeto.Evolution.ControlPanel.Controls;
+
+namespace Valbeto.Evolution.ControlPanel.UI
+{
+    /// <summary>
+    /// The base of the membership pages.
+    /// </summary>
+    public class BaseMembershipPage : BaseSettingsPage
+    {
+        protected bool QueryStringBoolDecode(string key, bool defaultValue)
+        {
+            bool value;
+            return bool.TryParse(Request.QueryString[key], out value) ? value : defaultValue;
+        }
+
+        protected Guid QueryStringGuidDecode(string key, Guid defaultValue)
+        {
+            Guid value;
+            return Guid.TryParse(Request.QueryString[key], out value) ? value : defaultValue;
+        }
+
+        protected void BindStatusMessage(Controls.Base.StatusMessage message, string resourceName, StatusMessageType type)
+        {
+            message.MessageType = type;
+            BindStatusMessage(message, resourceName);
+        }
+    }
+}
