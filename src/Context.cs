@@ -17,6 +17,8 @@ namespace Valbeto.Evolution
 
         Context()
         {
+            // the program's own implementations
+
             foreach (var type in typeof(Context).Assembly.GetTypes().Where(t => typeof(IServiceModule).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract))
                 ((IServiceModule)Activator.CreateInstance(type)).Load(this);
         }
