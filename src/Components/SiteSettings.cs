@@ -67,7 +67,7 @@ namespace Valbeto.Evolution.Components
         [XmlIgnore]
         public string SiteFilesDirectory
         {
-            get { return HttpContext.Current == null ? null : HttpContext.Current.Request.QueryString[CommonKeys.SiteFilePhysicalPath]; }
+            get { return HttpContext.Current == null ? string.Empty : HttpContext.Current.Request.QueryString[CommonKeys.SiteFilePhysicalPath] ?? string.Empty; }
         }
 
         public string[] SiteFilesAllowedExtensions { get; set; } = new[] { "txt", "png", "gif", "jpg", "jpeg", "pdf", "zip", "css", "js" };
