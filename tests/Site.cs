@@ -13,7 +13,7 @@ namespace Valbeto.Evolution.Tests
     // HTTP client for tests against the running site (SITE_URL). Keeps cookies, does not follow redirects.
     public class Site
     {
-        static readonly Regex Tag = new Regex(@"<(?<k>input)\b(?<a>[^>]*)>|<(?<k>textarea|select)\b(?<a>[^>]*)>(?<c>.*?)</\k<k>>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+        static readonly Regex Tag = new Regex(@"<(?<k>input)\b(?<a>(?:[^>""']|""[^""]*""|'[^']*')*)>|<(?<k>textarea|select)\b(?<a>(?:[^>""']|""[^""]*""|'[^']*')*)>(?<c>.*?)</\k<k>>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         static readonly Regex Attr = new Regex(@"([^\s=/>""']+)(?:\s*=\s*(?:""([^""]*)""|'([^']*)'|([^\s>]+)))?");
         static readonly Regex Option = new Regex(@"<option\b([^>]*)>(.*?)(?=</option>|<option\b|$)", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" MasterPageFile="~/ControlPanel/ControlPanel.master" Inherits="Valbeto.Evolution.ControlPanel.Settings.AdvancedConfiguration" Title="Advanced configuration" %>
+<%@ Page Language="C#" ValidateRequest="false" MasterPageFile="~/ControlPanel/ControlPanel.master" Inherits="Valbeto.Evolution.ControlPanel.Settings.AdvancedConfiguration" Title="Advanced configuration" %>
 <asp:Content ContentPlaceHolderID="body" runat="server">
 <cp:StatusMessage ID="Status" runat="server" Visible="false" />
 <p><cp:FormLabel runat="server" ResourceName="advanced_secureRss" /></p>

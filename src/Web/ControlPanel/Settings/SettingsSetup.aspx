@@ -1,4 +1,4 @@
-<%@ Page Language="C#" MasterPageFile="~/ControlPanel/ControlPanel.master" Inherits="Valbeto.Evolution.ControlPanel.Settings.SettingsSetup" Title="Site setup" %>
+<%@ Page Language="C#" ValidateRequest="false" MasterPageFile="~/ControlPanel/ControlPanel.master" Inherits="Valbeto.Evolution.ControlPanel.Settings.SettingsSetup" Title="Site setup" %>
 <asp:Content ContentPlaceHolderID="body" runat="server">
 <cp:StatusMessage ID="Status" runat="server" Visible="false" />
 <p><cp:FormLabel runat="server" ResourceName="siteSetup_name" ControlToLabel="ctl00_body_SiteName" /> <asp:TextBox ID="SiteName" runat="server" /></p>

@@ -1,0 +1,173 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using Valbeto.DynamicConfiguration.Components;
+using Valbeto.Evolution.ControlPanel;
+using Valbeto.Evolution.ControlPanel.Controls;
+using Valbeto.Evolution.ControlPanel.UI;
+using Valbeto.Evolution.Web.Modules;
+using Xunit;
+
+namespace Valbeto.Evolution.Tests
+{
+    public class SettingsTests
+    {
+        const string Body = "ctl00$body$";
+
+        static string Value(string html, string name)
+        {
+            return Site.FormValues(html, null, null).Where(v => v.Key == Body + name).Select(v => v.Value).FirstOrDefault();
+        }
+
+        static string Render(Control control)
+        {
+            var writer = new StringWriter();
+            control.RenderControl(new HtmlTextWriter(writer));
+            return writer.ToString();
+        }
+
+        [Fact]
+        public void SiteSetupSavesTheFormAndKeepsTheNameAcrossSaves()
+        {
+            var site = new Site();
+            const string path = "ControlPanel/Settings/SettingsSetup.aspx";
+            string html = site.Get(path);
+            Assert.Contains("<option", html);
+            Assert.NotNull(Value(html, "DateFormat"));
+
+            html = site.PostBack(path, html, new Dictionary<string, string>
+            {
+                { Body + "SiteName", "A & B <c>" },
+                { Body + "SiteDescription", "About us" },
+                { Body + "Timezone", "Europe/Paris" },
+                { Body + "DateFormat", "yyyy-MM-dd" },
+                { Body + "TimeFormat", "HH:mm" },
+                { Body + "CustomProxyHeader", "X-Test-Proxy" },
+                { Body + "SaveButton", "Save" }
+            });
+            Assert.Contains("Your settings have been saved.", html);
+
+            html = site.Get(path);
+            Assert.Equal("A & B <c>", Value(html, "SiteName"));
+            Assert.Equal("About us", Value(html, "SiteDescription"));
+            Assert.Equal("Europe/Paris", Value(html, "Timezone"));
+            Assert.Equal("yyyy-MM-dd", Value(html, "DateFormat"));
+            Assert.Equal("HH:mm", Value(html, "TimeFormat"));
+            Assert.Equal("X-Test-Proxy", Value(html, "CustomProxyHeader"));
+
+            site.PostBack(path, html, new Dictionary<string, string> { { Body + "SaveButton", "Save" } });
+            Assert.Equal("A & B <c>", Value(site.Get(path), "SiteName"));
+        }
+
+        [Fact]
+        public void AdvancedConfigurationSavesAndRefusesANonNumericFeedLimit()
+        {
+            var site = new Site();
+            const string path = "ControlPanel/Settings/AdvancedConfiguration.aspx";
+            string html = site.Get(path);
+            Assert.Contains("Your licence does not include RSS.", html);
+
+            html = site.PostBack(path, html, new Dictionary<string, string>
+            {
+                { Body + "SecureRss", "True" },
+                { Body + "MaxNumOfRssFeeds", "25" },
+                { Body + "GoogleAnalytics", "<script>ga()</script>" },
+                { Body + "HttpHeaders", "X-One: 1" },
+                { Body + "EnableRobotsMetaTags", "False" }
+            }, Body + "SaveButton");
+            Assert.Contains("Your settings have been saved.", html);
+
+            html = site.Get(path);
+            Assert.Equal("True", Value(html, "SecureRss"));
+            Assert.Equal("25", Value(html, "MaxNumOfRssFeeds"));
+            Assert.Equal("<script>ga()</script>", Value(html, "GoogleAnalytics"));
+            Assert.Equal("X-One: 1", Value(html, "HttpHeaders"));
+            Assert.Equal("False", Value(html, "EnableRobotsMetaTags"));
+
+            html = site.PostBack(path, html, new Dictionary<string, string> { { Body + "MaxNumOfRssFeeds", "many" } }, Body + "SaveButton");
+            Assert.DoesNotContain("Your settings have been saved.", html);
+            Assert.Equal("25", Value(site.Get(path), "MaxNumOfRssFeeds"));
+        }
+
+        [Fact]
+        public void UserFilesSwitchIsSaved()
+        {
+            var site = new Site();
+            const string path = "ControlPanel/Settings/UserFiles.aspx";
+            foreach (var value in new[] { "False", "True" })
+            {
+                string html = site.PostBack(path, site.Get(path), new Dictionary<string, string> { { Body + "EnableUserFiles", value } }, Body + "SaveButton");
+                Assert.Contains("Your settings have been saved.", html);
+                Assert.Equal(value, Value(site.Get(path), "EnableUserFiles"));
+            }
+        }
+
+        [Fact]
+        public void ServiceModuleChoosesThePostNotificationThemeFromCoreConfig()
+        {
+            var property = DynamicConfiguration.Components.DynamicConfiguration.Instance[ConfigIds.CoreConfigurationId].Property("PostNotificationTheme");
+            Configuration.Settings.SaveConfigurationValue("6Base", "0", false);
+            Assert.NotNull(Context.Current);
+            new WebServiceModule().Load(Context.Current);
+            Assert.Equal("Post_New.vm", property.Value);
+
+            Configuration.Settings.SaveConfigurationValue("6Base", "1", false);
+            new WebServiceModule().Load(Context.Current);
+            Assert.Equal("Post_New-Deluxe.vm", property.Value);
+        }
+
+        [Fact]
+        public void StatusMessageShowsSuccessErrorAndTheLicenceNotice()
+        {
+            var page = new BaseSettingsPage();
+            var holder = new PlaceHolder();
+            var message = new StatusMessage();
+            holder.Controls.Add(message);
+            page.Controls.Add(holder);
+
+            page.BindStatusMessage(message, "success_saveSettings");
+            message.MessageType = StatusMessageType.Success;
+            Assert.Equal("Your settings have been saved.", Render(holder));
+
+            message.MessageType = StatusMessageType.Error;
+            message.IsLicenseMessage = true;
+            string text = Render(message);
+            Assert.StartsWith("An error occurred: Your settings have been saved.", text);
+            Assert.Contains("needs a Professional licence for localhost", text);
+
+            page.BindStatusMessage(message, new InvalidOperationException("disk <full>"));
+            Assert.Equal("An error occurred: disk &lt;full&gt;", Render(holder));
+        }
+
+        [Fact]
+        public void ControlsRenderAsTheirCodeSays()
+        {
+            var label = new FormLabel { ResourceName = "save", ControlToLabel = "box" };
+            Assert.Equal("<label for=\"box\">Save:</label>", Render(label));
+            label.Text = "";
+            Assert.Equal("<label for=\"box\">:</label>", Render(label));
+
+            var yesNo = new YesNoRadioButtonList();
+            yesNo.Items.Add(new ListItem("No", "False"));
+            yesNo.Items.Add(new ListItem("Yes", "True"));
+            Assert.Null(yesNo.Value);
+            yesNo.Value = true;
+            Assert.True(yesNo.Value);
+            yesNo.Value = null;
+            Assert.Null(yesNo.Value);
+
+            var dates = new DateFormatDropDownList { Language = "en-US" };
+            var values = dates.Items.Cast<ListItem>().Select(i => i.Value).ToList();
+            Assert.Equal("M/d/yyyy", values[0]);
+            Assert.Contains("dddd, MMMM d, yyyy", values);
+            Assert.True(values.IndexOf("dddd, MMMM d, yyyy") > values.IndexOf("yyyy-MM-dd"));
+            dates.SelectedFormat = "yyyy-MM-dd";
+            Assert.Equal("yyyy-MM-dd", dates.SelectedFormat);
+            dates.SelectedFormat = "no such format";
+            Assert.Null(dates.SelectedFormat);
+        }
+    }
+}
