@@ -61,29 +61,10 @@ namespace Valbeto.Evolution.ControlPanel.Controls
 			base.OnInit(e);
 		}
 
-		/// <summary>
-		/// The selection of the list's own items, which the base list does not see.
-		/// </summary>
-		public override int SelectedIndex
-		{
-			get
-			{
-				for (int i = 0; i < Items.Count; i++)
-					if (Items[i].Selected)
-						return i;
-				return -1;
-			}
-			set
-			{
-				for (int i = 0; i < Items.Count; i++)
-					Items[i].Selected = i == value;
-			}
-		}
-
 		public string SelectedFormat
 		{
-			get { return SelectedIndex == -1 ? null : Items[SelectedIndex].Value; }
-			set { SelectedIndex = Items.IndexOf(Items.FindByValue(value ?? string.Empty)); }
+			get { return SelectedValue; }
+			set { Utility.SetSelectedValue(this, value); }
 		}
 	}
 }
