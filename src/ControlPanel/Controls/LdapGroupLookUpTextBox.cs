@@ -135,6 +135,15 @@ namespace Valbeto.Evolution.ControlPanel.Controls
             return group.Name.Replace("\"", "\"\"") + " (" + group.Key + ")";
         }
 
+        /// <summary>
+        /// One look-up item per group: its key as the value, shown as FormatSuggested and
+        /// FormatSelected give it.
+        /// </summary>
+        protected internal IEnumerable<LookUpTextBoxItem> CreateLookUpItems(List<LdapGroupEntity> groups)
+        {
+            return groups.ConvertAll(group => new LookUpTextBoxItem(group.Key, FormatSuggested(group), FormatSelected(group)));
+        }
+
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);

@@ -117,9 +117,6 @@ namespace Valbeto.Evolution.ControlPanel.Controls
 					}
 				}
 			}
-			// Forces child controls to be created again on the next access so the changes above
-			// take effect.
-			ChildControlsCreated = false;
             Page.RegisterRequiresControlState(this);		
 		}
 		#region Event & Delegate

@@ -1,0 +1,49 @@
+<%@ Page Language="C#" Inherits="Valbeto.Evolution.Web.Examples.ControlsExample" %>
+<!DOCTYPE html>
+<html>
+<head><title>Library controls</title></head>
+<body>
+<form runat="server">
+<h2>LdapGroupLookUpTextBox</h2>
+<cp:FormLabel ResourceName="example_groups" ControlToLabel="Groups" runat="server" />
+<cp:LdapGroupLookUpTextBox ID="Groups" MaximumLookUpCount="2" MinimumCharactersToLookUp="2" runat="server" />
+
+<h2>ModerationLevelDropDownList</h2>
+<cp:ModerationLevelDropDownList ID="Moderation" runat="server">
+<asp:ListItem Value="Unmoderated">Unmoderated</asp:ListItem>
+<asp:ListItem Value="Moderated">Moderated</asp:ListItem>
+</cp:ModerationLevelDropDownList>
+<p id="moderation">Selected: <asp:Literal ID="ModerationValue" runat="server" /></p>
+
+<h2>RepeaterPlusNone</h2>
+<cp:RepeaterPlusNone ID="Fruits" runat="server">
+<HeaderTemplate><ul id="fruits"></HeaderTemplate>
+<ItemTemplate><li><%# Container.DataItem %></li></ItemTemplate>
+<FooterTemplate></ul></FooterTemplate>
+</cp:RepeaterPlusNone>
+<p id="itemsbound"><asp:Literal ID="ItemsBound" runat="server" /></p>
+<cp:RepeaterPlusNone ID="Nothing" runat="server">
+<HeaderTemplate><ul id="nothing"></HeaderTemplate>
+<ItemTemplate><li><%# Container.DataItem %></li></ItemTemplate>
+<FooterTemplate></ul></FooterTemplate>
+</cp:RepeaterPlusNone>
+
+<h2>TextControlHelper</h2>
+<p id="tagged"><cp:TaggedLiteral ID="Tagged" runat="server" /></p>
+<p id="resource"><cp:ResourceLabel ID="Resource" runat="server" /></p>
+<p id="label"><cp:CSLabel ID="Label" runat="server" /></p>
+<p id="literal"><cp:CSLiteral ID="Literal" runat="server" /></p>
+<p id="error"><asp:Literal ID="CreateError" runat="server" /></p>
+
+<h2>ResourceLabel and FormLabel</h2>
+<p id="labels"><cp:ResourceLabel ResourceName="global_none" runat="server" />
+<cp:FormLabel ResourceName="example_moderation" ControlToLabel="Moderation" runat="server" /></p>
+
+<h2>ControlPanelSelectedNavigation</h2>
+<cp:ControlPanelSelectedNavigation ID="Navigation" runat="server" />
+<p id="tabs"><asp:Literal ID="SelectedTabs" runat="server" /></p>
+
+<%-- RoleAvatars (avatars issue) and CreateEditPageCommentForm (users, sign-in and wikis) go here later. --%>
+</form>
+</body>
+</html>

@@ -1,0 +1,76 @@
+using System;
+using System.Collections.Generic;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using CommunityServer.Ldap;
+using Valbeto.Evolution.Components;
+using Valbeto.Evolution.ControlPanel.Controls;
+
+namespace Valbeto.Evolution.Web.Examples
+{
+    /// <summary>
+    /// The example page of the library controls: each control with the data it needs.
+    /// </summary>
+    public class ControlsExample : Page
+    {
+        protected LdapGroupLookUpTextBox Groups;
+        protected ModerationLevelDropDownList Moderation;
+        protected Literal ModerationValue;
+        protected RepeaterPlusNone Fruits, Nothing;
+        protected Literal ItemsBound;
+        protected TaggedLiteral Tagged;
+        protected CSLabel Label;
+        protected CSLiteral Literal;
+        protected ResourceLabel Resource;
+        protected Literal CreateError;
+        protected ControlPanelSelectedNavigation Navigation;
+        protected Literal SelectedTabs;
+
+        protected override void OnPreInit(EventArgs e)
+        {
+            base.OnPreInit(e);
+            // the current tab, as a page of the control panel puts it in the request items
+            Context.Items["CurrentTab"] = "settings";
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+
+            Groups.SelectedGroups = LdapDirectory.SearchGroups("staff", 0);
+            Groups.DataBind();
+
+            string level = Request.QueryString["level"];
+            if (ModerationLevel.IsValid(level))
+                Moderation.SelectedValue = ModerationLevel.Parse(level);
+            ModerationValue.Text = Moderation.SelectedValue.ToString();
+
+            Fruits.ItemsDataBound += delegate { ItemsBound.Text += "ItemsDataBound raised for Fruits. "; };
+            Nothing.ItemsDataBound += delegate { ItemsBound.Text += "ItemsDataBound raised for Nothing. "; };
+            Fruits.DataSource = new List<string> { "Apple", "Pear" };
+            Fruits.DataBind();
+            Nothing.DataSource = new List<string>();
+            Nothing.DataBind();
+
+            TextControlHelper.Create(Tagged).Text = "example_tagged";
+            TextControlHelper.Create(Resource).Text = "example_resource";
+            TextControlHelper.Create(Label).Text = "Text of a label";
+            TextControlHelper.Create(Literal).Text = "Text of a literal";
+            try
+            {
+                TextControlHelper.Create(new TextBox());
+            }
+            catch (ArgumentException ex)
+            {
+                CreateError.Text = HttpUtility.HtmlEncode(ex.Message);
+            }
+        }
+
+        protected override void OnPreRender(EventArgs e)
+        {
+            base.OnPreRender(e);
+            SelectedTabs.Text = HttpUtility.HtmlEncode("Tab: " + Navigation.SelectedTab + "; tab 2: " + Navigation.SelectedTab2);
+        }
+    }
+}

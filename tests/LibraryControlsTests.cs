@@ -1,0 +1,82 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web.UI.WebControls;
+using Valbeto.Evolution.Components;
+using Valbeto.Evolution.ControlPanel.Controls;
+using Xunit;
+
+namespace Valbeto.Evolution.Tests
+{
+    public class LibraryControlsTests
+    {
+        const string Page = "examples/controls.aspx";
+
+        // The lines of the look-up box's client callback for the text (ASP.NET's callback: the
+        // page's form posted with __CALLBACKID and __CALLBACKPARAM).
+        static string[] LookUp(Site site, string html, string text)
+        {
+            string body = site.PostBack(Page, html, new Dictionary<string, string> { { "__CALLBACKID", "Groups" }, { "__CALLBACKPARAM", text } });
+            string result = body.Substring(body.IndexOf('|') + 1);
+            return result == "" ? new string[0] : result.Split('\n');
+        }
+
+        [Fact]
+        public void LdapGroupLookUpBoxShowsItsGroupsAndLooksUpTheDirectory()
+        {
+            var site = new Site();
+            string html = site.Get(Page);
+            Assert.Contains("name=\"Groups$ctl00_rawValue\" value=\"cn=staff-editors,cn=staff-moderators\"", html);
+            Assert.Contains("<span class=\"selected\">Editors (cn=staff-editors)</span><span class=\"selected\">Moderators (cn=staff-moderators)</span>", html);
+            Assert.Contains("src=\"/utility/ldapgrouplookuptextbox.js\"", html);
+            Assert.Contains("CSControl.NoMatchText = 'No group matches these values.'; CSControl.MinimumCharacters = 2; CSControl.MaximumResults = 2;", html);
+
+            // three groups are named Sales: at most MaximumLookUpCount (2) come back
+            Assert.Equal(new[]
+            {
+                "\"cn=sales-east\",\"Sales East (cn=sales-east)\",\"Sales East (cn=sales-east)\"",
+                "\"cn=sales-west\",\"Sales West (cn=sales-west)\",\"Sales West (cn=sales-west)\""
+            }, LookUp(site, html, "sales"));
+            // found by key, ignoring case
+            Assert.Equal(new[] { "\"cn=staff-editors\"", "\"cn=staff-moderators\"" }, LookUp(site, html, "STAFF").Select(l => l.Split(',')[0]));
+            Assert.Empty(LookUp(site, html, "nothing-like-this"));
+        }
+
+        [Fact]
+        public void ModerationLevelListSelectsTheTypedLevelAndNothingForAnUnknownOne()
+        {
+            string html = new Site().Get(Page + "?level=Moderated");
+            Assert.Contains("<option selected=\"selected\" value=\"Moderated\">", html);
+            Assert.Contains("Selected: Moderated</p>", html);
+
+            Assert.True(ModerationLevel.IsValid("Unmoderated"));
+            Assert.False(ModerationLevel.IsValid("Closed"));
+            Assert.Equal("Unmoderated", ModerationLevel.Parse("Unmoderated").ToString());
+            Assert.Throws<FormatException>(() => ModerationLevel.Parse("Closed"));
+
+            var list = new ModerationLevelDropDownList();
+            list.Items.Add(new ListItem("Unmoderated"));
+            list.SelectedValue = ModerationLevel.Moderated;
+            Assert.DoesNotContain(list.Items.Cast<ListItem>(), i => i.Selected);
+        }
+
+        [Fact]
+        public void RepeatersTextControlsLabelsAndNavigationRenderOnTheExamplePage()
+        {
+            string html = new Site().Get(Page + "?cps_t1=mail&cps_t2=tools");
+            Assert.Contains("<ul id=\"fruits\"><li>Apple</li><li>Pear</li></ul>", html);
+            Assert.Contains("<p id=\"itemsbound\">ItemsDataBound raised for Fruits. </p>", html);
+            Assert.Contains("<ul id=\"nothing\"></ul>", html);
+
+            Assert.Contains("<p id=\"tagged\">Text of a tagged literal</p>", html);
+            Assert.Contains("<p id=\"resource\"><span id=\"Resource\">Text of a resource label</span></p>", html);
+            Assert.Contains("<p id=\"label\"><span id=\"Label\">Text of a label</span></p>", html);
+            Assert.Contains("<p id=\"literal\">Text of a literal</p>", html);
+            Assert.Contains("<p id=\"error\">control must be ", html);
+
+            Assert.Contains("<p id=\"labels\"><span>None</span>\n<label for=\"Moderation\">Moderation level:</label></p>", html.Replace("\r", ""));
+            // the current tab in the request items wins over the query string
+            Assert.Contains("Tab: settings; tab 2: tools", html);
+        }
+    }
+}
