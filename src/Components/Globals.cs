@@ -1,3 +1,4 @@
+using System.IO;
 using System.Web;
 
 namespace Valbeto.Evolution.Components
@@ -19,5 +20,39 @@ namespace Valbeto.Evolution.Components
         {
             return SiteUrls.Instance();
         }
+
+        public static string GetSiteFilePath(SiteFilesSubFolders folder)
+        {
+            return "~/SiteFiles/" + folder;
+        }
+
+        /// <summary>
+        /// The URL of the default avatar: the uploaded one's thumbnail, else the selected one, else
+        /// the linked one, else the built-in site image.
+        /// </summary>
+        public static string GetDefaultAvatarPath()
+        {
+            SiteSettings settings = Valbeto.Evolution.Configuration.Settings.SystemCurrentSettings;
+            if (!string.IsNullOrEmpty(settings.DefaultAvatarUploadedUrl))
+                return ThumbnailUtility.GetThumbnailUrl(settings.DefaultAvatarUploadedUrl, ThumbnailUtility.GetAvatarThumbnailSize(Valbeto.Evolution.Configuration.Settings.GetCommunitySettings().AvatarThumbnailSizeOption), true);
+            if (!string.IsNullOrEmpty(settings.DefaultAvatarSelected))
+                return settings.DefaultAvatarSelected;
+            if (!string.IsNullOrEmpty(settings.DefaultAvatarLinked))
+                return settings.DefaultAvatarLinked;
+            return GetSiteRoot() + "/utility/images/avatars/site.png";
+        }
+
+        /// <summary>
+        /// The ~/ path of the file of that name in the site files folder.
+        /// </summary>
+        public static string GetDefaultAvatarPath(SiteFilesSubFolders folder, string path)
+        {
+            return GetSiteFilePath(folder) + "/" + Path.GetFileName(path);
+        }
+    }
+
+    public enum SiteFilesSubFolders
+    {
+        Avatars
     }
 }

@@ -32,6 +32,14 @@ namespace Valbeto.Evolution.Configuration
             return new CommunitySettings();
         }
 
+        /// <summary>
+        /// The ~/ folder of uploaded avatars, with a trailing slash.
+        /// </summary>
+        public static string GetAvatarUploadPath()
+        {
+            return Globals.GetSiteFilePath(SiteFilesSubFolders.Avatars) + "/";
+        }
+
         public static string TryGetConfigurationValue(string key)
         {
             var value = DataStore.Load<List<ConfigurationValue>>("Configuration").FirstOrDefault(v => v.Key == key);

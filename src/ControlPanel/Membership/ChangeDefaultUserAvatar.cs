@@ -71,9 +71,9 @@ namespace Valbeto.Evolution.ControlPanel.Membership
                     CSContext.Current.Resolve<IFileSystemService>().GetFileStore().Delete(Valbeto.Evolution.Configuration.Settings.SystemCurrentSettings.DefaultAvatarUploadedUrl);
                 }
                 catch { }
-                // The setting is changed on the current settings object directly, without
-                // assigning it back.
-                Valbeto.Evolution.Configuration.Settings.SystemCurrentSettings.DefaultAvatarUploadedUrl = string.Empty;
+                SiteSettings settings = Valbeto.Evolution.Configuration.Settings.SystemCurrentSettings;
+                settings.DefaultAvatarUploadedUrl = string.Empty;
+                Valbeto.Evolution.Configuration.Settings.SystemCurrentSettings = settings;
                 DataBind();
 
                 HtmlHelper.RegisterCloseScript(Page, true, false);

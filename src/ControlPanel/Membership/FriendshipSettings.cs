@@ -3,6 +3,7 @@ using Valbeto.Evolution.Components;
 using Valbeto.Evolution.ControlPanel.Controls;
 using Valbeto.Evolution.ControlPanel.UI;
 using Valbeto.Evolution.Controls;
+using ResourceLinkButton = Valbeto.Evolution.ControlPanel.Controls.ResourceLinkButton;
 
 namespace Valbeto.Evolution.ControlPanel.Membership
 {
@@ -31,8 +32,8 @@ namespace Valbeto.Evolution.ControlPanel.Membership
         override public void DataBind()
         {
             SiteSettings settings = Valbeto.Evolution.Configuration.Settings.SystemCurrentSettings;
-            // The list values are the enum names as strings.
-            reqRequestMessageList.SelectedValue = settings.RequireUserToIncludeMessageOnFriendRequest.ToString();
+            // The list values are the enum numbers as strings.
+            reqRequestMessageList.SelectedValue = ((int)settings.RequireUserToIncludeMessageOnFriendRequest).ToString();
 
             txtDefaultFriendRequestMessage.Html = settings.DefaultFriendRequestMessage;
         }

@@ -1,4 +1,5 @@
 using System;
+using Valbeto.Evolution.Components;
 using Valbeto.Evolution.ControlPanel.Controls;
 
 namespace Valbeto.Evolution.ControlPanel.UI
@@ -24,6 +25,24 @@ namespace Valbeto.Evolution.ControlPanel.UI
         {
             message.MessageType = type;
             BindStatusMessage(message, resourceName);
+        }
+
+        protected string GetDefaultAvatarImagePath(string url, AvatarThumbnailSizeOpts option, bool originalWhenMissing)
+        {
+            return ThumbnailUtility.GetThumbnailUrl(url, ThumbnailUtility.GetAvatarThumbnailSize(option), originalWhenMissing);
+        }
+
+        protected string GetDefaultCoverPhotoPath(string url, AvatarThumbnailSizeOpts option, bool originalWhenMissing)
+        {
+            return ThumbnailUtility.GetThumbnailUrl(url, ThumbnailUtility.GetAvatarThumbnailSize(option), originalWhenMissing);
+        }
+
+        /// <summary>
+        /// The path as an absolute URL on the request's host.
+        /// </summary>
+        protected string GenerateAbsoluteUrl(string path)
+        {
+            return new Uri(Request.Url, ResolveUrl(path)).AbsoluteUri;
         }
     }
 }
