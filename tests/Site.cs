@@ -8,6 +8,9 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
 
+// The tests share one site and its stored settings: run them one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Valbeto.Evolution.Tests
 {
     // HTTP client for tests against the running site (SITE_URL). Keeps cookies, does not follow redirects.
