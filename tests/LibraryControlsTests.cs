@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Web.UI.WebControls;
 using Valbeto.Evolution.Components;
 using Valbeto.Evolution.ControlPanel.Controls;
@@ -77,6 +78,23 @@ namespace Valbeto.Evolution.Tests
             Assert.Contains("<p id=\"labels\"><span>None</span>\n<label for=\"Moderation\">Moderation level:</label></p>", html.Replace("\r", ""));
             // the current tab in the request items wins over the query string
             Assert.Contains("Tab: settings; tab 2: tools", html);
+        }
+
+        [Fact]
+        public void RoleAvatarsShowTheSiteAvatarAndEachRoleAvatar()
+        {
+            string html = new Site().Get(Page);
+            string linked = Regex.Match(html, "<p id=\"roles\">(.*?)</p>", RegexOptions.Singleline).Groups[1].Value;
+            string plain = Regex.Match(html, "<p id=\"plainroles\">(.*?)</p>", RegexOptions.Singleline).Groups[1].Value;
+
+            Assert.StartsWith("<div class='avatar' style='display:inline-block; width: 60px; height: 60px;'><a title=", linked);
+            Assert.Contains("target='_blank'><img src='/utility/images/roles/moderators.jpg' border='0' style='width: 50px; height: 50px;", linked);
+            Assert.Contains("<a title='Moderators' href='/cp/#membership'", linked);
+            Assert.EndsWith("<div style='display:inline-block; width: 50px; height: 50px; vertical-align: middle;'></div>", linked);
+            Assert.DoesNotContain("Members", linked);
+
+            Assert.DoesNotContain("<a ", plain);
+            Assert.Contains("<img src='/utility/images/roles/moderators.jpg' width='48' height='48' alt='Moderators'", plain);
         }
     }
 }

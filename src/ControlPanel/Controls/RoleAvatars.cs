@@ -9,6 +9,8 @@ using Valbeto.Evolution.Controls;
 
 namespace Valbeto.Evolution.ControlPanel.Controls
 {
+    using Settings = Valbeto.Evolution.Configuration.Settings;
+
     public class RoleAvatars : UserInfo
     {
         #region Methods
@@ -50,7 +52,7 @@ namespace Valbeto.Evolution.ControlPanel.Controls
                         avatarGroupsLink = string.Format(groupsPattern, roleAvatar.AvatarUploadedUrl + ".jpg", AvatarSize - imagePadding, AvatarSize - imagePadding, roleAvatar.Role.Name);
                         if (EnableLink)
                         {
-                            avatarGroupsLinks += string.Format(linkPattern, roleAvatar.Role.Name, (roleAvatar.Role.WebSite == null || roleAvatar.Role.WebSite.Length == 0) ? "#" : roleAvatar.Role.WebSite, (Target == null || Target.Length == 0) ? "_self" : Target, avatarGroupsLink, AvatarSize, AvatarSize);
+                            avatarGroupsLinks += string.Format(linkPattern, roleAvatar.Role.Name, (roleAvatar.Role.WebSite == null || roleAvatar.Role.WebSite.Length == 0) ? "#" : roleAvatar.Role.WebSite, (Target == null || Target.Length == 0) ? "_self" : Target, roleAvatar.AvatarUploadedUrl + ".jpg", AvatarSize, AvatarSize);
                         }
                         else
                         {

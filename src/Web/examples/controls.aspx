@@ -43,7 +43,11 @@
 <cp:ControlPanelSelectedNavigation ID="Navigation" runat="server" />
 <p id="tabs"><asp:Literal ID="SelectedTabs" runat="server" /></p>
 
-<%-- RoleAvatars (avatars issue) and CreateEditPageCommentForm (users, sign-in and wikis) go here later. --%>
+<h2>RoleAvatars</h2>
+<p id="roles"><cp:RoleAvatars ID="RoleAvatars" AvatarSize="50" Target="_blank" runat="server" /></p>
+<p id="plainroles"><cp:RoleAvatars ID="PlainRoleAvatars" AvatarSize="50" EnableLink="false" runat="server" /></p>
+
+<%-- CreateEditPageCommentForm (users, sign-in and wikis) goes here later. --%>
 </form>
 </body>
 </html>
