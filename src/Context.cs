@@ -18,6 +18,8 @@ namespace Valbeto.Evolution
         Context()
         {
             // the program's own implementations
+            services[typeof(Components.IUserProfileService)] = new Components.UserProfileService();
+            services[typeof(Components.IContentFragmentTokenService)] = new Components.ContentFragmentTokenService();
 
             foreach (var type in typeof(Context).Assembly.GetTypes().Where(t => typeof(IServiceModule).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract))
                 ((IServiceModule)Activator.CreateInstance(type)).Load(this);

@@ -76,6 +76,18 @@ $(function() {
             UserProfileService.UpdateUserProfileField(field, parameters);
         }
 
+        /// <summary>
+        /// Appends the typed name and value to the list kept in view state.
+        /// </summary>
+        private void AddButton_Click(object sender, EventArgs e)
+        {
+            var fieldChoices = GetFieldChoices();
+            fieldChoices.Add(new FieldChoiceContainer { FieldChoice = new UserProfileFieldChoice { Name = NewName.Text, Value = NewValue.Text }, ClientID = "n" + Guid.NewGuid().ToString("N") });
+            ViewState[ClientID + "_fieldChoices"] = fieldChoices;
+            NewName.Text = NewValue.Text = string.Empty;
+            DataBind();
+        }
+
         public UserProfileField DataSource
         {
             // Kept in ViewState under a client-id-based key, so it is restored on postback.
@@ -103,7 +115,7 @@ $(function() {
                 if (DataSource != null)
                 {
                     foreach (var choice in DataSource.Choices)
-                        ((List<FieldChoiceContainer>)value).Add(new FieldChoiceContainer { FieldChoice = choice });
+                        ((List<FieldChoiceContainer>)value).Add(new FieldChoiceContainer { FieldChoice = choice, ClientID = "c" + choice.ID.ToString("N") });
                 }
             }
 
@@ -140,6 +152,7 @@ $(function() {
             return true.ToString();
         }
 
+        [Serializable]
         protected class FieldChoiceContainer
         {
             public UserProfileFieldChoice FieldChoice;

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
@@ -7,6 +8,7 @@ using Valbeto.Evolution.Components;
 using Valbeto.Evolution.ControlPanel.Controls;
 using Valbeto.Evolution.ControlPanel.UI;
 using Valbeto.Evolution.Controls;
+using ResourceLinkButton = Valbeto.Evolution.ControlPanel.Controls.ResourceLinkButton;
 
 namespace Valbeto.Evolution.ControlPanel.Membership
 {
@@ -30,6 +32,7 @@ namespace Valbeto.Evolution.ControlPanel.Membership
         protected override void OnInit(EventArgs e)
         {
             SaveButton.Click += new EventHandler(SaveButton_Click);
+            DataBinding += delegate { Bind(); };
 
             BreadCrumbs = new string[][]
                               {
@@ -70,6 +73,48 @@ namespace Valbeto.Evolution.ControlPanel.Membership
         protected void Bind()
         {
             fieldName.ContentFragment = GetUserProfileField();
+        }
+
+        /// <summary>
+        /// The field named by the query string (or saved on this page), else a new field.
+        /// </summary>
+        private UserProfileField GetUserProfileField()
+        {
+            Guid id = (ViewState["fieldID"] as Guid?) ?? QueryStringGuidDecode("id", Guid.Empty);
+            return UserProfileService.GetUserFields().FirstOrDefault(f => f.ID == id && id != Guid.Empty) ?? new UserProfileField();
+        }
+
+        protected void ValidateName(object source, ServerValidateEventArgs args)
+        {
+            args.IsValid = args.Value.Trim().Length > 0;
+        }
+
+        /// <summary>
+        /// The internal name may not be another field's, unless it is unchanged.
+        /// </summary>
+        protected void ValidateInternalName(object source, ServerValidateEventArgs args)
+        {
+            args.IsValid = args.Value == GetUserProfileField().InternalName || !UserProfileService.GetUserFields().Any(f => f.InternalName == args.Value);
+        }
+
+        private void SaveButton_Click(object sender, EventArgs e)
+        {
+            if (!Page.IsValid)
+                return;
+
+            UserProfileField field = GetUserProfileField();
+            field.Name = Name.Text;
+            field.InternalName = InternalName.Text;
+            field.IsSearchable = IsSearchable.Value ?? false;
+            field.FieldType = (UserProfileFieldType)int.Parse(FieldType.SelectedValue);
+
+            if (field.IsMultipleChoice)
+                FieldChoices1.SaveData(field);
+            else
+                UserProfileService.UpdateUserProfileField(field, new IFragmentParameters[0]);
+
+            ViewState["fieldID"] = field.ID;
+            BindStatusMessage(status, "success_saveUserProfileField", StatusMessageType.Success);
         }
     }
 }

@@ -18,6 +18,8 @@ namespace Valbeto.Evolution.ControlPanel.Membership
 
         protected override void OnInit(EventArgs e)
         {
+            _tokenService = Valbeto.Evolution.Context.Current.Resolve<IContentFragmentTokenService>();
+            DataBinding += delegate { BindGrid(); };
             BreadCrumbs = new string[][] {
                 new string[] { ResourceManager.GetString("global_home"), SiteUrls.Instance().ControlPanelHome },
                 new string[] { ResourceManager.GetString("userControlPanelHome_Users"), SiteUrls.Instance().ControlPanelMembership },

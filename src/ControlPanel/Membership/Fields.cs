@@ -19,6 +19,8 @@ namespace Valbeto.Evolution.ControlPanel.Membership
 
         protected override void OnInit(EventArgs e)
         {
+            _tokenService = Valbeto.Evolution.Context.Current.Resolve<IContentFragmentTokenService>();
+            DataBinding += delegate { BuildGrid(); };
             BreadCrumbs = new string[][]
                               {
                                   new string[]

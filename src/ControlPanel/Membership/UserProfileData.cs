@@ -48,6 +48,7 @@ namespace Valbeto.Evolution.ControlPanel.Membership
         protected override void OnInit(EventArgs e)
         {
             saveButton.Click += new EventHandler(SaveButton_Click);
+            TokenService = Valbeto.Evolution.Context.Current.Resolve<IContentFragmentTokenService>();
 
             BreadCrumbs = new string[][]
                               {
@@ -74,8 +75,8 @@ namespace Valbeto.Evolution.ControlPanel.Membership
             availableFields.Attributes["class"] = "available-fields sort-list";
             currentFields.Attributes["class"] = "current-fields sort-list";
 
-            // Treated as modal when the query string says so, and on every first request.
-            this.isModal = QueryStringBoolDecode(CommonKeys.IsModal, false) || !this.IsPostBack;
+            // Treated as modal when the query string says so.
+            this.isModal = QueryStringBoolDecode(CommonKeys.IsModal, false);
             if (this.isModal && QueryStringGuidDecode(CommonKeys.FieldGroupID, Guid.Empty) != Guid.Empty)
             {
                 Valbeto.Evolution.Controls.RenderHead headOutput = new Valbeto.Evolution.Controls.RenderHead();
@@ -98,6 +99,8 @@ namespace Valbeto.Evolution.ControlPanel.Membership
             // Falls back to the first group from GetFieldGroups.
             if (fieldGroup == null)
                 fieldGroup = GetFieldGroups().FirstOrDefault();
+
+            base.OnLoad(e);
         }
 
         public override void DataBind()
@@ -119,9 +122,8 @@ namespace Valbeto.Evolution.ControlPanel.Membership
                 groupList.SelectableContent = new SelectableGroupCollection<UserProfileFieldGroup>(from g in GetFieldGroups() select g, (f) => f is IContentFragmentToken ? ProcessTokens(((IContentFragmentToken)f).Evaluate(null)) : f.Name, (f) => new string[] { f.ID.ToString() });
                 Controls.Add(groupList);
 
-                // The sorting and group-change script is registered only on postbacks.
-                if (Page.IsPostBack)
-                    ScriptManager.RegisterStartupScript(this, typeof(string), "initializeProfile", "$(function() { var editable = $('.available-fields,.current-fields').sortable({ selector2: '.popup-window-inner', axis: 'y', placeholder: 'field-drag-placeholder', force: 1, handle: '.field-drag-handle', items:'li:not(:has(.field-locked))'}); $('.group-list').bind('change', function(e) { SiteUrl('" + SiteUrls.Instance().SettingsUserProfileGroups(null) + "', { md: $(this).val() }); }); });", true);
+                // The sorting and group-change script is registered with the list view.
+                ScriptManager.RegisterStartupScript(this, typeof(string), "initializeProfile", "$(function() { var editable = $('.available-fields,.current-fields').sortable({ selector2: '.popup-window-inner', axis: 'y', placeholder: 'field-drag-placeholder', force: 1, handle: '.field-drag-handle', items:'li:not(:has(.field-locked))'}); $('.group-list').bind('change', function(e) { SiteUrl('" + SiteUrls.Instance().SettingsUserProfileGroups(null) + "', { md: $(this).val() }); }); });", true);
             }
         }
 
@@ -137,7 +139,7 @@ namespace Valbeto.Evolution.ControlPanel.Membership
                     // The posted key assumes the control sits under "ctl00$body$".
                     var selectedIDs = Serialization.SimpleJsonConvert.DeserializeObject<Guid[]>(Request.Form["ctl00$body$" + currentFields.ID]);
 
-                    var fieldGroup = UserProfileService.GetUserField(new Guid(groupKey));
+                    fieldGroup = UserProfileService.GetUserField(new Guid(groupKey));
                     // Fields that were not posted are removed first, then every posted id is
                     // added.
                     foreach (var fieldID in (from f in fieldGroup.Fields where !selectedIDs.Contains(f.ID) select f.ID).ToArray())
@@ -150,6 +152,7 @@ namespace Valbeto.Evolution.ControlPanel.Membership
 
                     message.MessageType = Valbeto.Evolution.ControlPanel.Controls.StatusMessageType.Success;
                     BindStatusMessage(message, "success_saveUserProfileField");
+                    DataBind();
                 }
             }
             else

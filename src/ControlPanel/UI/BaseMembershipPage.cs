@@ -8,6 +8,11 @@ namespace Valbeto.Evolution.ControlPanel.UI
     /// </summary>
     public class BaseMembershipPage : BaseSettingsPage
     {
+        protected Valbeto.Evolution.Components.IUserProfileService UserProfileService
+        {
+            get { return Valbeto.Evolution.Context.Current.Resolve<Valbeto.Evolution.Components.IUserProfileService>(); }
+        }
+
         protected bool QueryStringBoolDecode(string key, bool defaultValue)
         {
             bool value;
