@@ -18,7 +18,9 @@ namespace Valbeto.Evolution
         Context()
         {
             // the program's own implementations
-            services[typeof(Valbeto.Evolution.Components.IFileSystemService)] = new Valbeto.Evolution.Components.FileSystemService();
+            services[typeof(Components.IFileSystemService)] = new Components.FileSystemService();
+            services[typeof(Components.IUserProfileService)] = new Components.UserProfileService();
+            services[typeof(Components.IContentFragmentTokenService)] = new Components.ContentFragmentTokenService();
 
             foreach (var type in typeof(Context).Assembly.GetTypes().Where(t => typeof(IServiceModule).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract))
                 ((IServiceModule)Activator.CreateInstance(type)).Load(this);
