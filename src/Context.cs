@@ -18,6 +18,7 @@ namespace Valbeto.Evolution
         Context()
         {
             // the program's own implementations
+            services[typeof(Core.ILogger)] = new Core.FileLogger();
 
             foreach (var type in typeof(Context).Assembly.GetTypes().Where(t => typeof(IServiceModule).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract))
                 ((IServiceModule)Activator.CreateInstance(type)).Load(this);

@@ -10,5 +10,6 @@ namespace Valbeto.Evolution.Components
         public static string FieldGroupKey { get { return "md"; } }
         public static string SettingsCommand { get { return "command"; } }
         public static string SiteFilePhysicalPath { get { return "path"; } }
+        public static string SiteFileName { get { return "name"; } }
     }
 }

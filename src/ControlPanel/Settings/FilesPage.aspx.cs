@@ -7,6 +7,7 @@ using Valbeto.Evolution.Controls;
 using Valbeto.Evolution.ControlPanel.Controls;
 using Valbeto.Evolution.ControlPanel.UI;
 using Valbeto.Glow;
+using ResourceLinkButton = Valbeto.Evolution.ControlPanel.Controls.ResourceLinkButton;
 
 namespace Valbeto.Evolution.ControlPanel.Settings
 {
@@ -122,7 +123,7 @@ namespace Valbeto.Evolution.ControlPanel.Settings
                     path = path.Substring(0, index);
 
                     NavigateUpFolder.ToolTip = string.Empty;
-                    NavigateUpFolder.Url = "";
+                    NavigateUpFolder.Url = string.Format(Globals.GetSiteUrls().UrlFormat(SiteUrls.Settings_SiteFiles), "");
                     NavigateUpFolder.ToolTip = ResourceManager.GetString("SiteFiles_Root");
 
                     // An empty parent path, as with "/x", leaves the link pointing at the root

@@ -21,6 +21,8 @@
 </ul>
 <h2 id="mail">Mail</h2>
 <ul>
+<% foreach (var account in Valbeto.Evolution.Email.Mail.GetMailAccounts()) { %><li><a href="../ControlPanel/Settings/MGAccountsForm.aspx?AccountID=<%= account.AccountID %>"><%= Server.HtmlEncode(account.UserName + " on " + account.Server) %></a></li>
+<% } %><li><a href="../ControlPanel/Settings/MGAccountsForm.aspx">Add a mail account</a></li>
 </ul>
 <h2 id="tools">Tools</h2>
 <ul>
