@@ -21,6 +21,7 @@ namespace Valbeto.Evolution
             services[typeof(Components.IFileSystemService)] = new Components.FileSystemService();
             services[typeof(Components.IUserProfileService)] = new Components.UserProfileService();
             services[typeof(Components.IContentFragmentTokenService)] = new Components.ContentFragmentTokenService();
+            services[typeof(Core.ILogger)] = new Core.FileLogger();
 
             foreach (var type in typeof(Context).Assembly.GetTypes().Where(t => typeof(IServiceModule).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract))
                 ((IServiceModule)Activator.CreateInstance(type)).Load(this);
