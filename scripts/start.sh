@@ -29,7 +29,7 @@ http {
     index default.aspx;
     if (-d \$request_filename) { rewrite [^/]\$ \$uri/ permanent; }
     # as ASP.NET does, the data and the binaries are never served
-    location ~ ^/(App_Data|bin)(/|\\$) { return 404; }
+    location ~ ^/(App_Data|bin)(/|\$) { return 404; }
     location / {
       try_files \${uri}default.aspx \$uri @mono;
       include /etc/nginx/fastcgi_params;
