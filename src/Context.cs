@@ -18,6 +18,9 @@ namespace Valbeto.Evolution
         Context()
         {
             // the program's own implementations
+            services[typeof(Valbeto.Evolution.Urls.Routing.IQueryStringBasedPageContext)] = new Valbeto.Evolution.Web.ControlPanel.Urls.QueryStringBasedPageContext();
+            services[typeof(Valbeto.Evolution.Rest.Resources.Info.IInfoService)] = new Valbeto.Evolution.Rest.Resources.Info.InfoService();
+            services[typeof(Valbeto.Evolution.Rest.Resources.Info.IInfoController)] = new Valbeto.Evolution.Rest.Resources.Info.InfoController();
 
             foreach (var type in typeof(Context).Assembly.GetTypes().Where(t => typeof(IServiceModule).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract))
                 ((IServiceModule)Activator.CreateInstance(type)).Load(this);

@@ -12,6 +12,7 @@ using Valbeto.Evolution.Controls.ResourceImport;
 using Valbeto.Evolution.Extensibility.Version1;
 using Valbeto.Evolution.Globalization;
 using Valbeto.Glow;
+using ResourceControl = Valbeto.Evolution.ControlPanel.Controls.ResourceControl;
 
 namespace Valbeto.Evolution.Web.ControlPanel.Settings
 {

@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Valbeto.Evolution.Globalization;
+
+namespace Valbeto.Evolution.UserValidation
+{
+    public abstract class ValidationRule
+    {
+        public abstract bool IsValid { get; }
+        public abstract string Message { get; }
+    }
+
+    /// <summary>
+    /// Runs rules; the summary lists the message of each failed rule, one a line.
+    /// </summary>
+    public class Validation
+    {
+        readonly List<ValidationRule> failed = new List<ValidationRule>();
+
+        public void Validate(params Func<ValidationRule>[] rules)
+        {
+            failed.AddRange(rules.Select(r => r()).Where(r => !r.IsValid));
+        }
+
+        public bool IsValid { get { return failed.Count == 0; } }
+
+        public string Summary { get { return string.Join("\n", failed.Select(r => r.Message)); } }
+    }
+
+    public class AccountPasswordLengthRule : ValidationRule
+    {
+        readonly string password;
+        readonly int minimum;
+
+        public AccountPasswordLengthRule(string password, int minimum)
+        {
+            this.password = password ?? string.Empty;
+            this.minimum = minimum;
+        }
+
+        public override bool IsValid { get { return password.Length >= minimum; } }
+
+        public override string Message { get { return string.Format(GlobalizationWeb.GetString(null, "password_tooShort"), minimum); } }
+    }
+
+    /// <summary>
+    /// The score is the number of character kinds used: lower case, upper case, digits, others.
+    /// </summary>
+    public class AccountPasswordStrengthRule : ValidationRule
+    {
+        readonly string password;
+        readonly int minimum;
+
+        public AccountPasswordStrengthRule(string password, int minimum)
+        {
+            this.password = password ?? string.Empty;
+            this.minimum = minimum;
+        }
+
+        public int Score
+        {
+            get
+            {
+                return new Func<char, bool>[] { char.IsLower, char.IsUpper, char.IsDigit, c => !char.IsLetterOrDigit(c) }
+                    .Count(kind => password.Any(kind));
+            }
+        }
+
+        public override bool IsValid { get { return Score >= minimum; } }
+
+        public override string Message { get { return string.Format(GlobalizationWeb.GetString(null, "password_tooWeak"), minimum); } }
+    }
+
+    public enum GroupNameValidationResult
+    {
+        Available,
+        ReservedWord,
+        Invalid,
+        AlreadyExists
+    }
+
+    public static class GroupNameValidator
+    {
+        static readonly Regex Allowed = new Regex(@"^[\p{L}\p{Nd} _\-.@]+$");
+
+        /// <summary>
+        /// Names reserved when the configuration value "core.reservedusernames" (comma-separated) is unset.
+        /// </summary>
+        public const string DefaultReservedNames = "admin,administrator,anonymous,system";
+
+        public static GroupNameValidationResult ValidateUserName(string name)
+        {
+            if (string.IsNullOrEmpty(name) || !Allowed.IsMatch(name))
+                return GroupNameValidationResult.Invalid;
+            string reserved = Valbeto.Evolution.Configuration.Settings.TryGetConfigurationValue("core.reservedusernames") ?? DefaultReservedNames;
+            if (reserved.Split(',').Any(r => string.Equals(r.Trim(), name.Trim(), StringComparison.OrdinalIgnoreCase)))
+                return GroupNameValidationResult.ReservedWord;
+            if (Valbeto.Evolution.Users.GetUser(name) != null)
+                return GroupNameValidationResult.AlreadyExists;
+            return GroupNameValidationResult.Available;
+        }
+    }
+}

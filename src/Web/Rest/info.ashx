@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" Class="Valbeto.Evolution.Rest.Resources.Info.InfoHandler" %>

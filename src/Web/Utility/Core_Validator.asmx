@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" Class="Valbeto.Evolution.Web.Utility.Core_Validator" %>
