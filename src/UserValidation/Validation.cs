@@ -8,8 +8,8 @@ namespace Valbeto.Evolution.UserValidation
 {
     public abstract class ValidationRule
     {
-        public abstract bool IsValid { get; }
-        public abstract string Message { get; }
+        public bool IsValid { get; protected set; }
+        public string Message { get; protected set; }
     }
 
     /// <summary>
@@ -31,18 +31,11 @@ namespace Valbeto.Evolution.UserValidation
 
     public class AccountPasswordLengthRule : ValidationRule
     {
-        readonly string password;
-        readonly int minimum;
-
         public AccountPasswordLengthRule(string password, int minimum)
         {
-            this.password = password ?? string.Empty;
-            this.minimum = minimum;
+            IsValid = (password ?? "").Length >= minimum;
+            Message = string.Format(GlobalizationWeb.GetString(null, "password_tooShort"), minimum);
         }
-
-        public override bool IsValid { get { return password.Length >= minimum; } }
-
-        public override string Message { get { return string.Format(GlobalizationWeb.GetString(null, "password_tooShort"), minimum); } }
     }
 
     /// <summary>
@@ -50,27 +43,12 @@ namespace Valbeto.Evolution.UserValidation
     /// </summary>
     public class AccountPasswordStrengthRule : ValidationRule
     {
-        readonly string password;
-        readonly int minimum;
-
         public AccountPasswordStrengthRule(string password, int minimum)
         {
-            this.password = password ?? string.Empty;
-            this.minimum = minimum;
+            var kinds = new Func<char, bool>[] { char.IsLower, char.IsUpper, char.IsDigit, c => !char.IsLetterOrDigit(c) };
+            IsValid = kinds.Count(kind => (password ?? "").Any(kind)) >= minimum;
+            Message = string.Format(GlobalizationWeb.GetString(null, "password_tooWeak"), minimum);
         }
-
-        public int Score
-        {
-            get
-            {
-                return new Func<char, bool>[] { char.IsLower, char.IsUpper, char.IsDigit, c => !char.IsLetterOrDigit(c) }
-                    .Count(kind => password.Any(kind));
-            }
-        }
-
-        public override bool IsValid { get { return Score >= minimum; } }
-
-        public override string Message { get { return string.Format(GlobalizationWeb.GetString(null, "password_tooWeak"), minimum); } }
     }
 
     public enum GroupNameValidationResult

@@ -73,7 +73,7 @@ namespace Valbeto.Evolution.Controls.ResourceImport
         public void Update(ResourceImportSettingsElement settings)
         {
             var pending = DataStore.Load<List<ImportedResource>>(Store);
-            pending.RemoveAll(p => settings.Resources.Any(r => Same(p, r)));
+            pending.RemoveAll(p => settings.Resources.Any(r => r.Culture == p.Culture && r.File == p.File && r.Name == p.Name));
             pending.AddRange(settings.Resources);
             DataStore.Save(Store, pending);
         }
@@ -96,11 +96,6 @@ namespace Valbeto.Evolution.Controls.ResourceImport
                 }
                 document.Save(file.Key);
             }
-        }
-
-        static bool Same(ImportedResource a, ImportedResource b)
-        {
-            return string.Equals(a.Culture, b.Culture, StringComparison.OrdinalIgnoreCase) && string.Equals(a.File, b.File, StringComparison.OrdinalIgnoreCase) && a.Name == b.Name;
         }
     }
 }
