@@ -193,11 +193,12 @@ namespace Valbeto.Evolution.Tests
         [Fact]
         public void PageContextGivesTheRequestContentOfTheAskedType()
         {
+            // the locator loads its modules before a request of the test's own stands in
+            var context = Valbeto.Evolution.Context.Current.Resolve<IQueryStringBasedPageContext>();
             HttpContext.Current = new HttpContext(new HttpRequest("x.aspx", "http://localhost/x.aspx", ""), new HttpResponse(new StringWriter()));
             try
             {
                 HttpContext.Current.Items["connect-content"] = "page content";
-                var context = Valbeto.Evolution.Context.Current.Resolve<IQueryStringBasedPageContext>();
                 Assert.IsType<QueryStringBasedPageContext>(context);
                 Assert.Equal("page content", context.GetCurrent<string>());
                 Assert.Null(context.GetCurrent<Uri>());
