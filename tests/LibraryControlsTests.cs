@@ -96,5 +96,25 @@ namespace Valbeto.Evolution.Tests
             Assert.DoesNotContain("<a ", plain);
             Assert.Contains("<img src='/utility/images/roles/moderators.jpg' width='48' height='48' alt='Moderators'", plain);
         }
+
+        static string Comment(Site site, string page, string body)
+        {
+            return site.PostBack(page, site.Get(page), new Dictionary<string, string> { { "CommentForm$BodyEditor$Editor", body }, { "CommentForm$SubmitButton$Button", "Submit" } });
+        }
+
+        [Fact]
+        public void CommentFormSavesTheSignedInUsersCommentWhereThePageAllowsIt()
+        {
+            var site = new Site();
+            Assert.Contains("You must sign in to do this.", Comment(site, Page, "Signed out"));
+
+            const string login = "ControlPanel/LocalAccess.aspx";
+            site.PostBack(login, site.Get(login), new Dictionary<string, string> { { "username", "admin" }, { "password", "Admin#2026" }, { "submit", "Sign in" } });
+
+            Assert.Contains("<p id=\"comment\">Nice &amp; useful</p>", Comment(site, Page + "?page=1", "Nice & useful"));
+            Assert.Contains("<p id=\"comment\"></p>", Comment(site, Page + "?page=1", ""));
+
+            Assert.Contains("You do not have permission to do this.", Comment(site, Page + "?page=3", "Locked"));
+        }
     }
 }

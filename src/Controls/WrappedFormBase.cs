@@ -49,10 +49,10 @@ namespace Valbeto.Evolution.Controls
             AttachChildControls();
         }
 
-        protected override void OnInit(EventArgs e)
+        protected override void OnLoad(EventArgs e)
         {
             EnsureChildControls();
-            base.OnInit(e);
+            base.OnLoad(e);
         }
 
         protected virtual void AddPropertyControls()

@@ -8,6 +8,7 @@ using System.Web.UI.HtmlControls;
 using Valbeto.Evolution.Controls;
 using Valbeto.Evolution.Extensibility.Api.Entities.Version1;
 using Valbeto.Evolution.Extensibility.Api.Version1;
+using Valbeto.Evolution.Extensibility.Version1;
 using Valbeto.Evolution.Globalization;
 using Valbeto.Evolution.Wikis.Internal.Page;
 using Valbeto.Evolution.Wikis.Internal.Wiki;

@@ -1,4 +1,5 @@
 <%@ Page Language="C#" Inherits="Valbeto.Evolution.Web.Examples.ControlsExample" %>
+<%@ Register TagPrefix="legacy" Namespace="Valbeto.Evolution.Web.LegacyControls" Assembly="Valbeto.Evolution" %>
 <!DOCTYPE html>
 <html>
 <head><title>Library controls</title></head>
@@ -47,7 +48,10 @@
 <p id="roles"><cp:RoleAvatars ID="RoleAvatars" AvatarSize="50" Target="_blank" runat="server" /></p>
 <p id="plainroles"><cp:RoleAvatars ID="PlainRoleAvatars" AvatarSize="50" EnableLink="false" runat="server" /></p>
 
-<%-- CreateEditPageCommentForm (users, sign-in and wikis) goes here later. --%>
+<h2>CreateEditPageCommentForm</h2>
+<p>On the wiki page <asp:Literal ID="WikiPageTitle" runat="server" /> (choose it with ?page=).</p>
+<legacy:CreateEditPageCommentForm ID="CommentForm" runat="server" />
+<p id="comment"><asp:Literal ID="CommentBody" runat="server" /></p>
 </form>
 </body>
 </html>

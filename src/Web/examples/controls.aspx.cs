@@ -6,6 +6,11 @@ using System.Web.UI.WebControls;
 using CommunityServer.Ldap;
 using Valbeto.Evolution.Components;
 using Valbeto.Evolution.ControlPanel.Controls;
+using Valbeto.Evolution.Controls;
+using Valbeto.Evolution.Extensibility.Api.Entities.Version1;
+using Valbeto.Evolution.Web.LegacyControls;
+using Valbeto.Evolution.Wikis.Internal.Wiki;
+using System.Linq;
 
 namespace Valbeto.Evolution.Web.Examples
 {
@@ -26,6 +31,8 @@ namespace Valbeto.Evolution.Web.Examples
         protected Literal CreateError;
         protected ControlPanelSelectedNavigation Navigation;
         protected Literal SelectedTabs;
+        protected Literal WikiPageTitle, CommentBody;
+        protected CreateEditPageCommentForm CommentForm;
 
         protected override void OnPreInit(EventArgs e)
         {
@@ -37,6 +44,14 @@ namespace Valbeto.Evolution.Web.Examples
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
+
+            // the seeded wiki page of ?page= (the first when none is asked for), and the comment
+            // shown once it is saved
+            int pageId;
+            int.TryParse(Request.QueryString["page"], out pageId);
+            CommentForm.WikiPage = DataStore.Load<List<Wiki>>("Wikis").SelectMany(w => w.Pages).FirstOrDefault(p => pageId == 0 || p.Id == pageId);
+            WikiPageTitle.Text = CommentForm.WikiPage == null ? "" : HttpUtility.HtmlEncode(CommentForm.WikiPage.Title);
+            CommentForm.SuccessActions = new Actions { items => CommentBody.Text = HttpUtility.HtmlEncode(((Comment)items[1]).Body) };
 
             Groups.SelectedGroups = LdapDirectory.SearchGroups("staff", 0);
             Groups.DataBind();
