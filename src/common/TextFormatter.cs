@@ -1,6 +1,8 @@
-// Stand-in for the shared `common` library's TextFormatter: joins values with a delimiter.
 namespace common
 {
+    /// <summary>
+    /// Joins values with a delimiter.
+    /// </summary>
     public static class TextFormatter
     {
         public static string Join(string[] values, string delimiter)
