@@ -22,7 +22,7 @@
 <ItemTemplate><li><%# Container.DataItem %></li></ItemTemplate>
 <FooterTemplate></ul></FooterTemplate>
 </cp:RepeaterPlusNone>
-<p id="itemsbound"><asp:Literal ID="ItemsBound" runat="server" /></p>
+<p id="itemsbound"><asp:Literal ID="ItemsBound" runat="server" EnableViewState="false" /></p>
 <cp:RepeaterPlusNone ID="Nothing" runat="server">
 <HeaderTemplate><ul id="nothing"></HeaderTemplate>
 <ItemTemplate><li><%# Container.DataItem %></li></ItemTemplate>
