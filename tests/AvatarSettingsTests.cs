@@ -70,7 +70,7 @@ namespace Valbeto.Evolution.Tests
         [Fact]
         public void AvatarSettingsUploadAndSaveSizes()
         {
-            var site = new Site();
+            var site = Site.Admin();
             Assert.Null(UploadSelectable(site, "notes.txt", new byte[] { 1, 2, 3 }));
             string avatar = UploadSelectable(site, "wide.png", Png(300, 200));
             Assert.NotNull(avatar);
@@ -95,7 +95,7 @@ namespace Valbeto.Evolution.Tests
         [Fact]
         public void DefaultAvatarUploadSelectLinkAndDelete()
         {
-            var site = new Site();
+            var site = Site.Admin();
             string selectable = UploadSelectable(site, "choice.png", Png(50, 50));
             string html = site.Get(DefaultAvatar);
             var upload = new Dictionary<string, string> { { "ctl00$body$uploadDefaultAvatarButton", "Upload" } };
@@ -129,7 +129,7 @@ namespace Valbeto.Evolution.Tests
         public void SynchronizationCookieSaves()
         {
             const string page = "/ControlPanel/Membership/UserSynchronizationOptions.aspx";
-            var site = new Site();
+            var site = Site.Admin();
             var save = new Dictionary<string, string> { { "ctl00$body$EnableSynchronizationCookie", "True" }, { "ctl00$body$btnSave", "Save" } };
             Assert.Contains("Your settings have been saved.", site.PostBack(page, site.Get(page), save));
             save["ctl00$body$SynchronizationCookieName"] = "SyncAuth";
@@ -151,7 +151,7 @@ namespace Valbeto.Evolution.Tests
         public void FriendshipSettingsSave()
         {
             const string page = "/ControlPanel/Membership/FriendshipSettings.aspx";
-            var site = new Site();
+            var site = Site.Admin();
             site.PostBack(page, site.Get(page), new Dictionary<string, string> { { "ctl00$body$reqRequestMessageList", "1" }, { "ctl00$body$txtDefaultFriendRequestMessage", "<p>Hello, friend</p>" } }, "ctl00$body$btnSave");
             string html = site.Get(page);
             Assert.Contains("<option selected=\"selected\" value=\"1\">Required</option>", html);
@@ -162,7 +162,7 @@ namespace Valbeto.Evolution.Tests
         public void ActivityStorySettingsListEveryStyle()
         {
             const string page = "/ControlPanel/Membership/ActivityStorySettings.aspx";
-            var site = new Site();
+            var site = Site.Admin();
             string html = site.Get(page);
             foreach (var style in new[] { "Default", "Compact", "Detailed", "Headline" })
             {

@@ -108,8 +108,7 @@ namespace Valbeto.Evolution.Tests
             var site = new Site();
             Assert.Contains("You must sign in to do this.", Comment(site, Page, "Signed out"));
 
-            const string login = "ControlPanel/LocalAccess.aspx";
-            site.PostBack(login, site.Get(login), new Dictionary<string, string> { { "username", "admin" }, { "password", "Admin#2026" }, { "submit", "Sign in" } });
+            site.SignIn();
 
             Assert.Contains("<p id=\"comment\">Nice &amp; useful</p>", Comment(site, Page + "?page=1", "Nice & useful"));
             Assert.Contains("<p id=\"comment\"></p>", Comment(site, Page + "?page=1", ""));

@@ -37,7 +37,7 @@ namespace Valbeto.Evolution.Tests
         [Fact]
         public void FieldsListShowsSiteFieldsButBadgesWithEvaluatedNamesTypesAndLinks()
         {
-            var html = new Site().Get(FieldsPage);
+            var html = Site.Admin().Get(FieldsPage);
             Assert.Contains("<td>Date of birth</td><td>Date</td>", html);
             Assert.Contains("<td>Drop-down list</td><td><a href=\"FieldEdit.aspx?id=" + Shirt + "\">Edit</a>", html);
             Assert.DoesNotContain("${resource:", html);
@@ -49,7 +49,7 @@ namespace Valbeto.Evolution.Tests
         [Fact]
         public void NewDropdownFieldKeepsItsChoicesInOrder()
         {
-            var site = new Site();
+            var site = Site.Admin();
             string name = "Pets " + Guid.NewGuid().ToString("N");
             var html = site.Get(EditPage);
             foreach (var choice in new[] { "Cat", "Dog" })
@@ -74,7 +74,7 @@ namespace Valbeto.Evolution.Tests
         [Fact]
         public void FieldWithEmptyNameIsRefusedAndNothingStored()
         {
-            var site = new Site();
+            var site = Site.Admin();
             string internalName = "empty" + Guid.NewGuid().ToString("N");
             var html = SaveField(site, site.Get(EditPage), "", internalName);
             Assert.Contains(">A name is required.</span>", html);
@@ -85,7 +85,7 @@ namespace Valbeto.Evolution.Tests
         [Fact]
         public void InternalNameOfAnotherFieldIsRefusedUnlessUnchanged()
         {
-            var site = new Site();
+            var site = Site.Admin();
             var html = SaveField(site, site.Get(EditPage), "Another location", "location");
             Assert.Contains(">Another field has this internal name.</span>", html);
             Assert.DoesNotContain("Another location", Store());
@@ -98,7 +98,7 @@ namespace Valbeto.Evolution.Tests
         [Fact]
         public void FieldGroupsListShowsEvaluatedNamesAndLinks()
         {
-            var html = new Site().Get("ControlPanel/Membership/FieldGroups.aspx");
+            var html = Site.Admin().Get("ControlPanel/Membership/FieldGroups.aspx");
             Assert.Contains("<a href=\"/ControlPanel/Membership/UserProfileData.aspx?md=" + Work + "\">Work</a>", html);
             Assert.Contains("<a href=\"/ControlPanel/Membership/UserProfileData.aspx?md=" + AboutMe + "\">About me</a>", html);
             Assert.DoesNotContain("${resource:", html);
@@ -107,7 +107,7 @@ namespace Valbeto.Evolution.Tests
         [Fact]
         public void GroupSaveHoldsExactlyThePostedFields()
         {
-            var site = new Site();
+            var site = Site.Admin();
             var page = GroupPage + "?md=" + Work;
             var html = site.Get(page);
             Assert.Contains(Shirt, ListedIds(html, "currentFields"));
@@ -130,7 +130,7 @@ namespace Valbeto.Evolution.Tests
         [Fact]
         public void ModalGroupPageShowsTheGroupNameAndNoSaveButton()
         {
-            var html = new Site().Get(GroupPage + "?modal=true&md=" + AboutMe);
+            var html = Site.Admin().Get(GroupPage + "?modal=true&md=" + AboutMe);
             Assert.Matches(@"<h1>Profile field group</h1>\s*About me", html);
             Assert.DoesNotContain("ctl00$body$saveButton", html);
             Assert.Equal(new[] { Location, "a1000000-0000-0000-0000-000000000002" }, ListedIds(html, "currentFields"));

@@ -13,7 +13,7 @@ namespace Valbeto.Evolution.Tests
         const string Files = "ControlPanel/Settings/FilesPage.aspx";
         const string Command = "ControlPanel/Settings/SettingsCommandPage.aspx?command=Valbeto.Evolution.ControlPanel.Settings.";
         const string Account = "ControlPanel/Settings/MGAccountsForm.aspx";
-        readonly Site site = new Site();
+        readonly Site site = Site.Admin();
 
         static string Unique(string prefix) { return prefix + Guid.NewGuid().ToString("N").Substring(0, 8); }
 

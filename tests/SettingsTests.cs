@@ -32,7 +32,7 @@ namespace Valbeto.Evolution.Tests
         [Fact]
         public void SiteSetupSavesTheFormAndKeepsTheNameAcrossSaves()
         {
-            var site = new Site();
+            var site = Site.Admin();
             const string path = "ControlPanel/Settings/SettingsSetup.aspx";
             string html = site.Get(path);
             Assert.Contains("<option", html);
@@ -65,7 +65,7 @@ namespace Valbeto.Evolution.Tests
         [Fact]
         public void AdvancedConfigurationSavesAndRefusesANonNumericFeedLimit()
         {
-            var site = new Site();
+            var site = Site.Admin();
             const string path = "ControlPanel/Settings/AdvancedConfiguration.aspx";
             string html = site.Get(path);
             Assert.Contains("Your licence does not include RSS.", html);
@@ -95,7 +95,7 @@ namespace Valbeto.Evolution.Tests
         [Fact]
         public void UserFilesSwitchIsSaved()
         {
-            var site = new Site();
+            var site = Site.Admin();
             const string path = "ControlPanel/Settings/UserFiles.aspx";
             foreach (var value in new[] { "False", "True" })
             {

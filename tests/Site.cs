@@ -35,6 +35,21 @@ namespace Valbeto.Evolution.Tests
             Client.Timeout = TimeSpan.FromMinutes(5);
         }
 
+        // Signs in at the control panel's sign-in page; the seeded administrator by default.
+        public string SignIn(string user = "admin", string password = "Admin#2026")
+        {
+            const string login = "ControlPanel/LocalAccess.aspx";
+            return PostBack(login, Get(login), new Dictionary<string, string> { { "username", user }, { "password", password }, { "submit", "Sign in" } });
+        }
+
+        // A client signed in as the administrator, as the control panel's pages ask.
+        public static Site Admin()
+        {
+            var site = new Site();
+            site.SignIn();
+            return site;
+        }
+
         public Uri Url(string path) { return new Uri(BaseUrl, path); }
 
         public string Get(string path) { return Send(HttpMethod.Get, Url(path), null); }

@@ -41,30 +41,26 @@ namespace Valbeto.Evolution.Tests
             return site.LastResponse.Headers.TryGetValues("Set-Cookie", out values) ? string.Join(";", values) : "";
         }
 
-        static Dictionary<string, string> SignIn(string user, string password)
-        {
-            return new Dictionary<string, string> { { "username", user }, { "password", password }, { "submit", "Sign in" } };
-        }
-
-        const string Login = "ControlPanel/LocalAccess.aspx";
-
         [Fact]
-        public void LocalSignInNeedsALevelAndTheRightPassword()
+        public void ControlPanelAsksForSignInAndAdmitsOnlyAnAdministratorOrModerator()
         {
             var site = new Site();
-            string form = site.Get(Login);
+            site.Get("cp/");
+            Assert.Contains("/ControlPanel/LocalAccess.aspx?ReturnUrl=", site.LastResponse.Headers.Location.ToString());
 
-            string html = site.PostBack(Login, form, SignIn("admin", "wrong"));
-            Assert.Contains("Invalid user", html);
+            Assert.Contains("Invalid user", site.SignIn("admin", "wrong"));
 
-            html = site.PostBack(Login, form, SignIn("member", "Member#2026"));
+            string html = site.SignIn("member", "Member#2026");
             Assert.Equal(200, (int)site.LastResponse.StatusCode);
             Assert.DoesNotContain("Invalid user", html);
             Assert.DoesNotContain("AUTH", Cookies(site));
+            site.Get("ControlPanel/Settings/SettingsSetup.aspx");
+            Assert.Equal(302, (int)site.LastResponse.StatusCode);
 
-            site.PostBack(Login, form, SignIn("admin", "Admin#2026"));
+            site.SignIn();
             Assert.Equal("/cp/", site.LastResponse.Headers.Location.OriginalString);
             Assert.Contains("AUTH", Cookies(site));
+            Assert.Contains("id=\"settings\"", site.Get("cp/"));
         }
 
         static Tuple<string, object, object> C(string method, object free, object taken) { return Tuple.Create(method, free, taken); }
@@ -124,7 +120,7 @@ namespace Valbeto.Evolution.Tests
         [Fact]
         public void ResourceImportReplacesTheTexts()
         {
-            var site = new Site();
+            var site = Site.Admin();
             string page = "ControlPanel/Settings/pluginresourceimport.aspx";
             string text = "Imported " + Guid.NewGuid().ToString("N");
             site.MultipartPost(page, site.Get(page), null, "ctl00$body$FileUpload", "texts.zip",
@@ -145,7 +141,7 @@ namespace Valbeto.Evolution.Tests
         [Fact]
         public void UpgradeAttachmentsNeedsAStorageRootAndRunsOnce()
         {
-            var site = new Site();
+            var site = Site.Admin();
             string page = "ControlPanel/Utility/admin-upgrade-attachments.aspx";
             var update = new Dictionary<string, string> { { "ctl00$body$update", "Update" } };
             try
@@ -171,7 +167,7 @@ namespace Valbeto.Evolution.Tests
         [Fact]
         public void UpgradeThemeFilesSetsVersionSix()
         {
-            var site = new Site();
+            var site = Site.Admin();
             string page = "ControlPanel/Utility/admin-upgrade-theme-files-to-6x.aspx";
             site.PostBack(page, site.Get(page), new Dictionary<string, string> { { "ctl00$body$update", "Update" } });
             Assert.Equal("/cp/contents/themes.aspx", site.LastResponse.Headers.Location.OriginalString);
