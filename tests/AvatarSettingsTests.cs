@@ -72,6 +72,8 @@ namespace Valbeto.Evolution.Tests
         {
             var site = Site.Admin();
             Assert.Null(UploadSelectable(site, "notes.txt", new byte[] { 1, 2, 3 }));
+            Assert.Null(UploadSelectable(site, "photo.png", new byte[] { 1, 2, 3 }));
+            Assert.Equal(200, (int)site.LastResponse.StatusCode);
             string avatar = UploadSelectable(site, "wide.png", Png(300, 200));
             Assert.NotNull(avatar);
             Assert.Equal(int.Parse(Value(site.Get(Avatars), "txtAvatarWidth")), SizeOf(avatar).Width);
@@ -105,8 +107,12 @@ namespace Valbeto.Evolution.Tests
             Assert.Matches("^/SiteFiles/Avatars/defaultAvatar_\\d+_60\\.png$", thumbnail);
             Assert.Equal(new Size(30, 60), SizeOf(thumbnail));
 
-            site.MultipartPost(DefaultAvatar, html, upload, "ctl00$body$defaultAvatarFileUpload", "notes.txt", new byte[] { 1, 2, 3 });
-            Assert.Equal(thumbnail, Preview(html = site.Get(DefaultAvatar)));
+            foreach (var file in new[] { "notes.txt", "photo.png" })
+            {
+                site.MultipartPost(DefaultAvatar, html, upload, "ctl00$body$defaultAvatarFileUpload", file, new byte[] { 1, 2, 3 });
+                Assert.Equal(200, (int)site.LastResponse.StatusCode);
+                Assert.Equal(thumbnail, Preview(html = site.Get(DefaultAvatar)));
+            }
 
             site.PostBack(DefaultAvatar, html, new Dictionary<string, string> { { "ctl00$body$SelectableAvatars", selectable }, { "ctl00$body$UpdateSelectedAvatarButton", "x" } });
             html = site.Get(DefaultAvatar);
@@ -169,8 +175,8 @@ namespace Valbeto.Evolution.Tests
                 Assert.Contains("<li>" + style + "</li>", html);
                 Assert.Contains("<option value=\"" + style + "\" title=\"" + style + "\">", html);
             }
-            html = site.PostBack(page, html, new Dictionary<string, string> { { "ctl00$body$PreferenceSelector$PreferenceSelector", "Headline" } }, "ctl00$body$btnSave");
-            Assert.Contains("<option selected=\"selected\" value=\"Headline\">", html);
+            site.PostBack(page, html, new Dictionary<string, string> { { "ctl00$body$PreferenceSelector$PreferenceSelector", "Headline" } }, "ctl00$body$btnSave");
+            Assert.Contains("<option selected=\"selected\" value=\"Headline\"", site.Get(page));
         }
 
         class Selector : ActivityStorySitePreferenceSelector

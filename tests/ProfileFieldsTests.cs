@@ -135,5 +135,17 @@ namespace Valbeto.Evolution.Tests
             Assert.DoesNotContain("ctl00$body$saveButton", html);
             Assert.Equal(new[] { Location, "a1000000-0000-0000-0000-000000000002" }, ListedIds(html, "currentFields"));
         }
+
+        [Fact]
+        public void GroupPageFallsBackToTheFirstStoredGroup()
+        {
+            var site = Site.Admin();
+            foreach (var page in new[] { GroupPage, GroupPage + "?md=" + Guid.NewGuid() })
+            {
+                var html = site.Get(page);
+                Assert.Equal(200, (int)site.LastResponse.StatusCode);
+                Assert.Equal(ListedIds(site.Get(GroupPage + "?md=" + AboutMe), "currentFields"), ListedIds(html, "currentFields"));
+            }
+        }
     }
 }

@@ -46,6 +46,7 @@ namespace Valbeto.Evolution.Tests
                 { Body + "DateFormat", "yyyy-MM-dd" },
                 { Body + "TimeFormat", "HH:mm" },
                 { Body + "CustomProxyHeader", "X-Test-Proxy" },
+                { Body + "ReadForwardedHeader", "on" },
                 { Body + "SaveButton", "Save" }
             });
             Assert.Contains("Your settings have been saved.", html);
@@ -57,9 +58,13 @@ namespace Valbeto.Evolution.Tests
             Assert.Equal("yyyy-MM-dd", Value(html, "DateFormat"));
             Assert.Equal("HH:mm", Value(html, "TimeFormat"));
             Assert.Equal("X-Test-Proxy", Value(html, "CustomProxyHeader"));
+            Assert.Equal("on", Value(html, "ReadForwardedHeader"));
+            Assert.Contains("value=\"Europe/Paris\">(GMT+01:00)", html);
+            Assert.Contains("value=\"America/New_York\">(GMT-05:00)", html);
 
             site.PostBack(path, html, new Dictionary<string, string> { { Body + "SaveButton", "Save" } });
             Assert.Equal("A & B <c>", Value(site.Get(path), "SiteName"));
+            Assert.Equal("A & B <c>", (string)Newtonsoft.Json.Linq.JObject.Parse(site.Get("Rest/info.ashx"))["Info"]["SiteName"]);
         }
 
         [Fact]
@@ -87,9 +92,13 @@ namespace Valbeto.Evolution.Tests
             Assert.Equal("X-One: 1", Value(html, "HttpHeaders"));
             Assert.Equal("False", Value(html, "EnableRobotsMetaTags"));
 
-            html = site.PostBack(path, html, new Dictionary<string, string> { { Body + "MaxNumOfRssFeeds", "many" } }, Body + "SaveButton");
-            Assert.DoesNotContain("Your settings have been saved.", html);
-            Assert.Equal("25", Value(site.Get(path), "MaxNumOfRssFeeds"));
+            foreach (var limit in new[] { "many", " " })
+            {
+                string answer = site.PostBack(path, html, new Dictionary<string, string> { { Body + "MaxNumOfRssFeeds", limit } }, Body + "SaveButton");
+                Assert.Contains("Enter a number from 0 to 1000.", answer);
+                Assert.DoesNotContain("Your settings have been saved.", answer);
+                Assert.Equal("25", Value(site.Get(path), "MaxNumOfRssFeeds"));
+            }
         }
 
         [Fact]

@@ -173,6 +173,9 @@ namespace Valbeto.Evolution.Tests
             Assert.Equal("/cp/contents/themes.aspx", site.LastResponse.Headers.Location.OriginalString);
             var versions = XDocument.Load(Path.Combine(SiteRoot, "App_Data", "Themes.xml")).Descendants("Version").Select(v => (int)v).ToList();
             Assert.All(versions, v => Assert.Equal(6, v));
+            string themes = site.Get("cp/contents/themes.aspx");
+            Assert.Contains("<li>header.vm, version 6</li>", themes);
+            Assert.DoesNotContain("version 5", themes);
         }
 
         [Fact]

@@ -20,6 +20,26 @@ namespace Valbeto.Evolution.Components
         }
 
         /// <summary>
+        /// Whether the stream holds an image that can be read; the stream is rewound.
+        /// </summary>
+        public static bool IsImage(Stream stream)
+        {
+            try
+            {
+                using (Image.FromStream(stream))
+                    return true;
+            }
+            catch (ArgumentException)
+            {
+                return false;
+            }
+            finally
+            {
+                stream.Position = 0;
+            }
+        }
+
+        /// <summary>
         /// Writes a PNG copy of the image at the ~/ path, scaled down to fit a square of the size,
         /// at GetThumbnailPath(path, size); a quality of 100 or more draws it with high-quality
         /// bicubic interpolation.

@@ -8,10 +8,8 @@ namespace Valbeto.Evolution.ControlPanel.Membership
     public partial class ActivityStorySettings : BaseMembershipPage
     {
 	    #region aspx controls
-        /// <summary>
-        /// Page with no settings of its own yet; DataBind and SaveSettings are empty.
-        /// </summary>
         protected ResourceLinkButton btnSave;
+        protected Valbeto.Evolution.Web.ControlPanel.Utility.ActivityStorySitePreferenceSelector PreferenceSelector;
 	    #endregion
 
         protected override void OnInit(EventArgs e)
@@ -26,17 +24,21 @@ namespace Valbeto.Evolution.ControlPanel.Membership
         }
 
         /// <summary>
-        /// Nothing to bind.
+        /// Selects the stored site style once the selector has filled its list on its own load.
         /// </summary>
         override public void DataBind()
         {
+            PreferenceSelector.Load += delegate { PreferenceSelector.Preference = Valbeto.Evolution.Configuration.Settings.TryGetConfigurationValue(SitePreferenceKey); };
         }
 
         /// <summary>
-        /// Nothing to save.
+        /// Stores the chosen site style in the configuration.
         /// </summary>
         protected virtual void SaveSettings()
         {
+            Valbeto.Evolution.Configuration.Settings.SaveConfigurationValue(SitePreferenceKey, PreferenceSelector.Preference, false);
         }
+
+        const string SitePreferenceKey = "activityStorySitePreference";
     }
 }

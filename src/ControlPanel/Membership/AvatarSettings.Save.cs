@@ -23,7 +23,7 @@ namespace Valbeto.Evolution.ControlPanel.Membership
         /// </summary>
         private void uploadButton_Click(object sender, EventArgs e)
         {
-            if (!selectablAvatarFileUpload.HasFile || !ThumbnailUtility.IsSupportedThumbnailExtension(Path.GetExtension(selectablAvatarFileUpload.FileName)))
+            if (!selectablAvatarFileUpload.HasFile || !ThumbnailUtility.IsSupportedThumbnailExtension(Path.GetExtension(selectablAvatarFileUpload.FileName)) || !ThumbnailUtility.IsImage(selectablAvatarFileUpload.FileContent))
                 return;
 
             string filePath = string.Format("{0}/selectableAvatar_{1}.png", Globals.GetSiteFilePath(SiteFilesSubFolders.Avatars), DateTime.Now.Ticks);

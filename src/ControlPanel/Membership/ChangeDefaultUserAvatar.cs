@@ -120,7 +120,8 @@ namespace Valbeto.Evolution.ControlPanel.Membership
 
         private void _uploadDefaultAvatarButton_Click(object sender, EventArgs e)
         {
-            if (defaultAvatarFileUpload.HasFile)
+            // A file that can't be read as an image is refused.
+            if (defaultAvatarFileUpload.HasFile && ThumbnailUtility.IsImage(defaultAvatarFileUpload.FileContent))
             {
                 AvatarThumbnailSizeOpts avatarThumbnailSizeOption = Valbeto.Evolution.Configuration.Settings.GetCommunitySettings().AvatarThumbnailSizeOption;
 

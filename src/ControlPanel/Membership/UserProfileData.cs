@@ -96,9 +96,9 @@ namespace Valbeto.Evolution.ControlPanel.Membership
                     fieldGroup = UserProfileService.GetUserField(id);
             }
 
-            // Falls back to the first group from GetFieldGroups.
+            // Falls back to the first stored group.
             if (fieldGroup == null)
-                fieldGroup = GetFieldGroups().FirstOrDefault();
+                fieldGroup = UserProfileService.GetUserFieldGroups().FirstOrDefault();
 
             base.OnLoad(e);
         }
@@ -139,7 +139,7 @@ namespace Valbeto.Evolution.ControlPanel.Membership
                     // The posted key assumes the control sits under "ctl00$body$".
                     var selectedIDs = Serialization.SimpleJsonConvert.DeserializeObject<Guid[]>(Request.Form["ctl00$body$" + currentFields.ID]);
 
-                    fieldGroup = UserProfileService.GetUserField(new Guid(groupKey));
+                    fieldGroup = UserProfileService.GetUserField(fieldGroup.ID);
                     // Fields that were not posted are removed first, then every posted id is
                     // added.
                     foreach (var fieldID in (from f in fieldGroup.Fields where !selectedIDs.Contains(f.ID) select f.ID).ToArray())

@@ -74,6 +74,8 @@ namespace Valbeto.Evolution.ControlPanel.Settings
 
         void SaveButton_Click(object sender, EventArgs e)
         {
+            // The range validator lets empty or blank text through; it is refused the same way.
+            MaxRssFeedsPerUserRangeValidator.IsValid &= MaxNumOfRssFeeds.Text.Trim().Length > 0;
             if (Page.IsValid)
             {
                 // Changes are applied to the current settings object and saved only when page
@@ -104,8 +106,7 @@ namespace Valbeto.Evolution.ControlPanel.Settings
 
             settings.SearchRssEnabled = RssSearch.Value ?? false;
 
-            // int.Parse throws on empty or non-numeric text, so this relies on the range validator
-            // having passed first.
+            // int.Parse throws on empty or non-numeric text, which the save refuses first.
             settings.MaxNumberOfRssCachedFeeds = int.Parse(MaxNumOfRssFeeds.Text);
             settings.EnableRobotsMetaTags = EnableRobotsMetaTags.Value ?? false;
 

@@ -109,7 +109,7 @@ namespace Valbeto.Evolution.ControlPanel.Settings
                     if (myTimeZones[i].BaseUtcOffset.TotalMinutes == 0)
                         name = String.Format("(GMT) ");
                     else
-                        name = String.Format("(GMT{0}{1}) ", myTimeZones[i].BaseUtcOffset.TotalMinutes < 0 ? "-" : "+", TimeZoneInfo.ConvertTimeBySystemTimeZoneId(DateTime.Today.Add(myTimeZones[i].BaseUtcOffset).ToUniversalTime(), TimeZoneInfo.Utc.Id.ToString(), myTimeZones[i].Id.ToString()).ToShortTimeString());
+                        name = String.Format("(GMT{0}{1}) ", myTimeZones[i].BaseUtcOffset.TotalMinutes < 0 ? "-" : "+", DateTime.Today.Add(myTimeZones[i].BaseUtcOffset.Duration()).ToShortTimeString());
                     name += myTimeZones[i].DisplayName;
                     Timezone.Items.Add(new ListItem(name, myTimeZones[i].Id));
                 }
@@ -146,6 +146,7 @@ namespace Valbeto.Evolution.ControlPanel.Settings
                     // The proxy header name is saved to configuration separately from
                     // SiteSettings, after the settings themselves are saved.
                     Valbeto.Evolution.Configuration.Settings.SaveConfigurationValue("forwardHttpRefererHeaderName", CustomProxyHeader.Text.Trim(), false);
+                    Valbeto.Evolution.Configuration.Settings.SaveConfigurationValue("forwardHttpReferer", ReadForwardedHeader.Checked.ToString(), false);
                     Status.MessageType = StatusMessageType.Success;
                     BindStatusMessage(Status, "success_saveSettings");
                 }

@@ -14,7 +14,7 @@ namespace Valbeto.Evolution.Rest.Resources.Info
             SiteSettings settings = Settings.SystemCurrentSettings;
             return new RestSiteSettings
             {
-                SiteName = settings.SiteName,
+                SiteName = HttpUtility.HtmlDecode(settings.SiteName),
                 SiteUrl = settings.SiteUrl,
                 Language = settings.DefaultCulture,
                 TimeZone = settings.DefaultTimezoneId,
