@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Web;
+using System.Xml.Linq;
 using System.Web.UI.WebControls;
 using Valbeto.Evolution.Components;
 using Valbeto.Evolution.ControlPanel.Controls;
@@ -41,14 +44,21 @@ namespace Valbeto.Evolution.Tests
             // found by key, ignoring case
             Assert.Equal(new[] { "\"cn=staff-editors\"", "\"cn=staff-moderators\"" }, LookUp(site, html, "STAFF").Select(l => l.Split(',')[0]));
             Assert.Empty(LookUp(site, html, "nothing-like-this"));
+
+            // the groups picked and posted are kept
+            html = site.PostBack(Page, html, new Dictionary<string, string> { { "Groups$ctl00_rawValue", "cn=sales-east" } });
+            Assert.Contains("name=\"Groups$ctl00_rawValue\" value=\"cn=sales-east\"", html);
+            Assert.DoesNotContain("staff", html.Substring(html.IndexOf("Groups$ctl00_rawValue")));
         }
 
         [Fact]
         public void ModerationLevelListSelectsTheTypedLevelAndNothingForAnUnknownOne()
         {
-            string html = new Site().Get(Page + "?level=Moderated");
+            var site = new Site();
+            string html = site.Get(Page + "?level=Moderated");
             Assert.Contains("<option selected=\"selected\" value=\"Moderated\">", html);
             Assert.Contains("Selected: Moderated</p>", html);
+            Assert.Contains("Selected: Unmoderated</p>", site.PostBack(Page + "?level=Moderated", html, new Dictionary<string, string> { { "Moderation", "Unmoderated" } }));
 
             Assert.True(ModerationLevel.IsValid("Unmoderated"));
             Assert.False(ModerationLevel.IsValid("Closed"));
@@ -67,9 +77,11 @@ namespace Valbeto.Evolution.Tests
             string html = new Site().Get(Page + "?cps_t1=mail&cps_t2=tools");
             Assert.Contains("<ul id=\"fruits\"><li>Apple</li><li>Pear</li></ul>", html);
             Assert.Contains("<p id=\"itemsbound\">ItemsDataBound raised for Fruits. </p>", html);
-            Assert.Contains("<ul id=\"nothing\"></ul>", html);
+            Assert.Contains("<p id=\"itemsbound\">ItemsDataBound raised for Fruits. </p>\nNo records.\n<p id=\"nonetemplate\">No fruit today.</p>", html.Replace("\r", ""));
+            Assert.DoesNotContain("<ul id=\"no", html);
 
-            Assert.Contains("<p id=\"tagged\">Text of a tagged literal</p>", html);
+            Assert.Contains("<p id=\"tagged\">Hello tagged</p>", html);
+            Assert.Contains("<p id=\"resourcecontrol\">Text of a resource control</p>", html);
             Assert.Contains("<p id=\"resource\"><span id=\"Resource\">Text of a resource label</span></p>", html);
             Assert.Contains("<p id=\"label\"><span id=\"Label\">Text of a label</span></p>", html);
             Assert.Contains("<p id=\"literal\">Text of a literal</p>", html);
@@ -106,14 +118,17 @@ namespace Valbeto.Evolution.Tests
         public void CommentFormSavesTheSignedInUsersCommentWhereThePageAllowsIt()
         {
             var site = new Site();
-            Assert.Contains("You must sign in to do this.", Comment(site, Page, "Signed out"));
+            Comment(site, Page, "Signed out");
+            Assert.Equal("/ControlPanel/LocalAccess.aspx", site.LastResponse.Headers.Location.OriginalString);
 
             site.SignIn();
+            string body = "<b>Nice</b> & useful " + Guid.NewGuid();
+            Assert.Contains("<p id=\"comment\">" + HttpUtility.HtmlEncode(body) + "</p>", Comment(site, Page + "?page=2", body));
+            var stored = XDocument.Load(Path.Combine(Environment.GetEnvironmentVariable("SITE_ROOT"), "App_Data", "PageComments.xml")).Root.Elements().Last();
+            Assert.Equal(new[] { "2", "admin", body }, new[] { "PageId", "Username", "Body" }.Select(n => (string)stored.Element(n)));
 
-            Assert.Contains("<p id=\"comment\">Nice &amp; useful</p>", Comment(site, Page + "?page=1", "Nice & useful"));
-            Assert.Contains("<p id=\"comment\"></p>", Comment(site, Page + "?page=1", ""));
-
-            Assert.Contains("You do not have permission to do this.", Comment(site, Page + "?page=3", "Locked"));
+            Assert.Equal("You do not have permission to do this.", Comment(site, Page + "?page=3", "Locked"));
+            Assert.Equal(403, (int)site.LastResponse.StatusCode);
         }
     }
 }

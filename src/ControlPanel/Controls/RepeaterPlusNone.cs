@@ -75,46 +75,24 @@ namespace Valbeto.Evolution.ControlPanel.Controls
 				}
 				else
 				{
-					// On an empty list the first header or footer found is removed and the loop
-					// goes on; the first other item decides the rest and ends the loop.
-					foreach ( RepeaterItem ri in this.Items )
+					// On an empty list the header and footer go with the other child controls, and
+					// one item takes their place.
+					var ritem = new RepeaterItem( 0, ListItemType.Item );
+
+					// NoneTemplate must be set to override the default behavior of what to do on no items available.
+					if( this.NoneTemplate != null )
 					{
-
-						// On empty, kill the header and footer first
-						if( ri.ItemType == ListItemType.Header ||
-							ri.ItemType == ListItemType.Footer )
-						{
-							Controls.Remove( ri );
-							continue;
-						}
-
-						// NoneTemplate must be set to override the default behavior of what to do on no items available.
-						if( this.NoneTemplate != null )
-						{
-							// With a NoneTemplate set, all child controls are dropped.
-							Controls.Clear();
-						}
-						else
-						{
-							if( ri.ItemType == ListItemType.Item ||
-								ri.ItemType == ListItemType.AlternatingItem ) continue;
-
-							// Without a NoneTemplate, the first non-data item is replaced by a new
-							// item built from the inline template.
-							var ritem = new RepeaterItem(
-								ri.ItemIndex,
-								ListItemType.Item);
-
-							// clear existing controls
-							Controls.Clear();
-
-							// Create the inline template
-							InstantiateIn(ritem);
-							Controls.Add( ritem );
-						}
-						break;
-
+						this.NoneTemplate.InstantiateIn( ritem );
 					}
+					else
+					{
+						// Create the inline template
+						InstantiateIn(ritem);
+					}
+
+					// clear existing controls
+					Controls.Clear();
+					Controls.Add( ritem );
 				}
 			}
             Page.RegisterRequiresControlState(this);		

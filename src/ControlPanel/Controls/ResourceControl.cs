@@ -37,9 +37,14 @@ namespace Valbeto.Evolution.ControlPanel.Controls
 			set { base.ResourceFile = value; }
 		}
 
-		protected string GetText
+		protected virtual string GetText
 		{
 			get { return GetResourceValue(Format, ToolTip); }
+		}
+
+		protected override void Render(HtmlTextWriter writer)
+		{
+			writer.Write(GetText);
 		}
 		#endregion //Properties
 	}

@@ -8,7 +8,7 @@ namespace Valbeto.Evolution.ControlPanel.Controls
 	/// </summary>
 	public class TaggedLiteral : ResourceControl, IText
 	{
-		protected string GetText
+		protected override string GetText
 		{
 			get { return this.Text != null ? this.Text : string.Empty; }
 		}

@@ -152,10 +152,13 @@ namespace Valbeto.Evolution.Web.LegacyControls
         }
 
         /// <summary>
-        /// Returns the comment as is; subclasses do the actual save.
+        /// Stores the comment's page, user, date and body in the page comments store.
         /// </summary>
         protected virtual Comment SavePageComment(Comment pageComment)
         {
+            var comments = Components.DataStore.Load<System.Collections.Generic.List<PageComment>>("PageComments");
+            comments.Add(new PageComment { PageId = this.WikiPage.Id, Username = pageComment.User.Username, DateCreated = pageComment.DateCreated, Body = pageComment.Body });
+            Components.DataStore.Save("PageComments", comments);
             return pageComment;
         }
 

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" Inherits="Valbeto.Evolution.Web.Examples.ControlsExample" %>
+<%@ Page Language="C#" ValidateRequest="false" Inherits="Valbeto.Evolution.Web.Examples.ControlsExample" %>
 <%@ Register TagPrefix="legacy" Namespace="Valbeto.Evolution.Web.LegacyControls" Assembly="Valbeto.Evolution" %>
 <!DOCTYPE html>
 <html>
@@ -28,9 +28,16 @@
 <ItemTemplate><li><%# Container.DataItem %></li></ItemTemplate>
 <FooterTemplate></ul></FooterTemplate>
 </cp:RepeaterPlusNone>
+<cp:RepeaterPlusNone ID="NoFruit" runat="server">
+<HeaderTemplate><ul id="nofruit"></HeaderTemplate>
+<ItemTemplate><li><%# Container.DataItem %></li></ItemTemplate>
+<FooterTemplate></ul></FooterTemplate>
+<NoneTemplate><p id="nonetemplate">No fruit today.</p></NoneTemplate>
+</cp:RepeaterPlusNone>
 
 <h2>TextControlHelper</h2>
-<p id="tagged"><cp:TaggedLiteral ID="Tagged" runat="server" /></p>
+<p id="tagged"><cp:TaggedLiteral Text="Hello tagged" runat="server" /></p>
+<p id="resourcecontrol"><cp:ResourceControl ID="ResourceText" runat="server" /></p>
 <p id="resource"><cp:ResourceLabel ID="Resource" runat="server" /></p>
 <p id="label"><cp:CSLabel ID="Label" runat="server" /></p>
 <p id="literal"><cp:CSLiteral ID="Literal" runat="server" /></p>

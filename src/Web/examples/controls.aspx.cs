@@ -22,9 +22,9 @@ namespace Valbeto.Evolution.Web.Examples
         protected LdapGroupLookUpTextBox Groups;
         protected ModerationLevelDropDownList Moderation;
         protected Literal ModerationValue;
-        protected RepeaterPlusNone Fruits, Nothing;
+        protected RepeaterPlusNone Fruits, Nothing, NoFruit;
         protected Literal ItemsBound;
-        protected TaggedLiteral Tagged;
+        protected Valbeto.Evolution.ControlPanel.Controls.ResourceControl ResourceText;
         protected CSLabel Label;
         protected CSLiteral Literal;
         protected ResourceLabel Resource;
@@ -53,11 +53,13 @@ namespace Valbeto.Evolution.Web.Examples
             WikiPageTitle.Text = CommentForm.WikiPage == null ? "" : HttpUtility.HtmlEncode(CommentForm.WikiPage.Title);
             CommentForm.SuccessActions = new Actions { items => CommentBody.Text = HttpUtility.HtmlEncode(((Comment)items[1]).Body) };
 
-            Groups.SelectedGroups = LdapDirectory.SearchGroups("staff", 0);
+            // the host's part: the groups posted in the box's raw value, the "staff" groups at first
+            Groups.SelectedGroups = !IsPostBack ? LdapDirectory.SearchGroups("staff", 0)
+                : (Groups.RawValue ?? "").Split(Groups.ValueDelimiter).SelectMany(key => LdapDirectory.SearchGroups(key, 0).Where(g => g.Key == key)).ToList();
             Groups.DataBind();
 
             string level = Request.QueryString["level"];
-            if (ModerationLevel.IsValid(level))
+            if (!IsPostBack && ModerationLevel.IsValid(level))
                 Moderation.SelectedValue = ModerationLevel.Parse(level);
             ModerationValue.Text = Moderation.SelectedValue.ToString();
 
@@ -65,10 +67,11 @@ namespace Valbeto.Evolution.Web.Examples
             Nothing.ItemsDataBound += delegate { ItemsBound.Text += "ItemsDataBound raised for Nothing. "; };
             Fruits.DataSource = new List<string> { "Apple", "Pear" };
             Fruits.DataBind();
-            Nothing.DataSource = new List<string>();
+            Nothing.DataSource = NoFruit.DataSource = new List<string>();
             Nothing.DataBind();
+            NoFruit.DataBind();
 
-            TextControlHelper.Create(Tagged).Text = "example_tagged";
+            TextControlHelper.Create(ResourceText).Text = "example_resourcecontrol";
             TextControlHelper.Create(Resource).Text = "example_resource";
             TextControlHelper.Create(Label).Text = "Text of a label";
             TextControlHelper.Create(Literal).Text = "Text of a literal";

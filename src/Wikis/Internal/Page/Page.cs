@@ -11,6 +11,17 @@ namespace Valbeto.Evolution.Wikis.Internal.Page
         public PagePermissions Permissions { get; set; }
     }
 
+    /// <summary>
+    /// A comment on a wiki page, as the page comments store keeps it.
+    /// </summary>
+    public class PageComment
+    {
+        public int PageId { get; set; }
+        public string Username { get; set; }
+        public System.DateTime DateCreated { get; set; }
+        public string Body { get; set; }
+    }
+
     public class PagePermissions
     {
         public bool CanEdit { get; set; }
