@@ -1,7 +1,7 @@
 #!/bin/bash
 # Installs the Debian packages the site needs, when any is missing.
 set -e
-PKGS="mono-devel mono-fastcgi-server4 libgdiplus nginx-light"
+PKGS="mono-devel mono-fastcgi-server4 libgdiplus nginx-light libjs-jquery libjs-jquery-ui"
 missing=""
 for p in $PKGS; do
   dpkg -s "$p" >/dev/null 2>&1 || missing="$missing $p"

@@ -17,6 +17,7 @@ error_log $DIR/error.log;
 events { worker_connections 256; }
 http {
   access_log off;
+  include /etc/nginx/mime.types;
   client_body_temp_path $DIR/body;
   fastcgi_temp_path $DIR/fastcgi;
   proxy_temp_path $DIR/proxy;
@@ -30,6 +31,9 @@ http {
     if (-d \$request_filename) { rewrite [^/]\$ \$uri/ permanent; }
     # as ASP.NET does, the data and the binaries are never served
     location ~ ^/(App_Data|bin)(/|\$) { return 404; }
+    # Debian's jQuery and jQuery UI, and the stand-in of Valbeto.Glow's client script
+    location /javascript/ { alias /usr/share/javascript/; }
+    location = /glow/glow.js { alias $ROOT/stubs/Valbeto.Glow/glow.js; }
     location / {
       try_files \${uri}default.aspx \$uri @mono;
       include /etc/nginx/fastcgi_params;

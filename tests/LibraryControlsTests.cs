@@ -109,6 +109,22 @@ namespace Valbeto.Evolution.Tests
             Assert.Contains("<img src='/utility/images/roles/moderators.jpg' width='48' height='48' alt='Moderators'", plain);
         }
 
+        [Fact]
+        public void PagesGetEveryScriptTheyLoad()
+        {
+            var site = Site.Admin();
+            foreach (var page in new[] { "cp/", Page })
+            {
+                var sources = Regex.Matches(site.Get(page), "<script src=\"([^\"]+)\"").Cast<Match>().Select(m => HttpUtility.HtmlDecode(m.Groups[1].Value)).ToList();
+                Assert.Contains("/javascript/jquery-ui/jquery-ui.min.js", sources);
+                foreach (var source in sources)
+                {
+                    site.Get(source.TrimStart('/'));
+                    Assert.True(site.LastResponse.IsSuccessStatusCode, source);
+                }
+            }
+        }
+
         static string Comment(Site site, string page, string body)
         {
             return site.PostBack(page, site.Get(page), new Dictionary<string, string> { { "CommentForm$BodyEditor$Editor", body }, { "CommentForm$SubmitButton$Button", "Submit" } });

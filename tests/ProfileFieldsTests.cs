@@ -69,6 +69,13 @@ namespace Valbeto.Evolution.Tests
             Assert.Contains("<h2>" + name + "</h2>", html);
             Assert.Equal(new[] { "Cat", "Dog" }, Regex.Matches(html, "_name\" value=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value));
             Assert.Equal(new[] { "cat", "dog" }, Regex.Matches(html, "_value\" value=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value));
+
+            // the client sends the dragged order to the callback and keeps it in the hidden input
+            Assert.Contains("WebForm_DoCallback('ctl00$body$FieldChoices1',arg,function() {},ctx,null,false)", html);
+            var order = Regex.Matches(html, "data-clientid=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value).Reverse();
+            site.PostBack("ControlPanel/Membership/" + link, html, new Dictionary<string, string> { { "ctl00$body$FieldChoices1$FiledChoicesInputHidden", string.Join(";", order) } }, "ctl00$body$SaveButton");
+            html = site.Get("ControlPanel/Membership/" + link);
+            Assert.Equal(new[] { "Dog", "Cat" }, Regex.Matches(html, "_name\" value=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value));
         }
 
         [Fact]

@@ -1,6 +1,6 @@
 // Stand-in for Valbeto.Glow's LookUpTextBox: a text box for looking up values, which renders
 // its selected items and keeps their values, joined by the delimiter, in a hidden field
-// named <UniqueID>_rawValue. Its client script (suggestions while typing) is not part of it.
+// named <UniqueID>_rawValue. Its client part (suggestions while typing) is in glow.js.
 using System.Collections.Generic;
 using System.Web;
 using System.Web.UI;
@@ -62,6 +62,13 @@ namespace Valbeto.Glow
             string[][] events = { new[] { "data-onchange", OnClientChange }, new[] { "data-oncallback", OnClientCallback }, new[] { "data-onclear", OnClientClear }, new[] { "data-onlookup", OnClientLookUp } };
             foreach (var e in events)
                 if (e[1] != null) writer.AddAttribute(e[0], e[1]);
+            // the client script asks the callback of the control that holds the box
+            Control host = Parent;
+            while (host != null && !(host is ICallbackEventHandler))
+                host = host.Parent;
+            if (host != null)
+                writer.AddAttribute("data-callbackid", host.UniqueID);
+            writer.AddAttribute("data-delimiter", ValueDelimiter.ToString());
         }
 
         protected override void RenderContents(HtmlTextWriter writer)

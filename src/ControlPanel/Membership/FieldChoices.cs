@@ -27,14 +27,26 @@ namespace Valbeto.Evolution.ControlPanel.Membership
         }
 
         /// <summary>
+        /// A callback's view state is never saved, so the order that the client last sent is
+        /// posted in the hidden input too, and applied on the next postback.
+        /// </summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            if (FiledChoicesInputHidden.Value.Length > 0)
+                RaiseCallbackEvent(FiledChoicesInputHidden.Value);
+            FiledChoicesInputHidden.Value = string.Empty;
+        }
+
+        /// <summary>
         /// Registers a client callback that sends the new choice order, as client ids joined by
-        /// ";", whenever the list is re-sorted.
+        /// ";", whenever the list is re-sorted; the order is kept in the hidden input as well.
         /// </summary>
         protected override void OnPreRender(EventArgs e)
         {
             ClientScriptManager cs = Page.ClientScript;
             var uniqueID = this.UniqueID;
-            var callbackReference = cs.GetCallbackEventReference(this, "sort", "", "", false);
+            var callbackReference = cs.GetCallbackEventReference(this, "arg", "function() {}", "ctx", false);
             var callbackScript = "function CallServer" + uniqueID + "(arg, ctx) { " + callbackReference + "; };";
             cs.RegisterClientScriptBlock(this.GetType(), "CallSendOrder", callbackScript, true);
 
@@ -43,8 +55,8 @@ $(function() {
 	$('#" + FieldChoiceRepeater.ClientID + @" .drag-handle').draghandle();
 	var editable = $('#" + FieldChoiceRepeater.ClientID + @"').sortable({ force:1, handle: '.drag-handle', placeholder: 'card', copy: true,
 		update: function(evt) {
-			CallServer" + uniqueID + @"($('#" + FieldChoiceRepeater.ClientID + @" .drag-handle').map(
-				function() { return $(this).attr('data-clientid') }).toArray().join(';'), this);
+			CallServer" + uniqueID + @"($('#" + FiledChoicesInputHidden.ClientID + @"').val($('#" + FieldChoiceRepeater.ClientID + @" .drag-handle').map(
+				function() { return $(this).attr('data-clientid') }).toArray().join(';')).val(), this);
 		}
 	});
 });";

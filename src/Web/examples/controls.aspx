@@ -2,7 +2,11 @@
 <%@ Register TagPrefix="legacy" Namespace="Valbeto.Evolution.Web.LegacyControls" Assembly="Valbeto.Evolution" %>
 <!DOCTYPE html>
 <html>
-<head><title>Library controls</title></head>
+<head><title>Library controls</title>
+<script src="/javascript/jquery/jquery.min.js"></script>
+<script src="/javascript/jquery-ui/jquery-ui.min.js"></script>
+<script src="/glow/glow.js"></script>
+</head>
 <body>
 <form runat="server">
 <h2>LdapGroupLookUpTextBox</h2>
