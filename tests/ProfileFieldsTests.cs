@@ -129,9 +129,18 @@ namespace Valbeto.Evolution.Tests
             Assert.Contains(Saved, html);
 
             html = site.Get(page);
-            Assert.Equal(new[] { Experience, Location }, ListedIds(html, "currentFields"));
+            Assert.Equal(new[] { Location, Experience }, ListedIds(html, "currentFields"));
             Assert.Contains(Shirt, ListedIds(html, "availableFields"));
             Assert.DoesNotContain(Location, ListedIds(html, "availableFields"));
+
+            // Fields already in the group are stored in the order posted.
+            html = site.PostBack(page, html, new Dictionary<string, string>
+            {
+                { "ctl00$body$currentFields", "[\"" + Experience + "\",\"" + Location + "\"]" },
+                { "ctl00$body$saveButton", "Save" }
+            });
+            Assert.Equal(new[] { Experience, Location }, ListedIds(site.Get(page), "currentFields"));
+            Assert.Matches("(?s)" + Work + ".*" + Experience + ".*" + Location, Store());
         }
 
         [Fact]

@@ -105,8 +105,8 @@ namespace Valbeto.Evolution.Components
 
         public void AddField(Guid id)
         {
-            if (!FieldIds.Contains(id))
-                FieldIds.Add(id);
+            FieldIds.Remove(id);
+            FieldIds.Add(id);
         }
 
         public void RemoveField(Guid id)
