@@ -18,7 +18,7 @@ namespace Valbeto.Evolution.ControlPanel.Controls
 			if (index > patterns.Length)
 				return null;
 
-			DateTime now = PublicApi.TimeZones.ConvertTime(DateTime.Now, TimeZoneInfo.Utc, PublicApi.TimeZones.GetTimeZone(UserRequestState.GetInstance().TimeZoneId));
+			DateTime now = PublicApi.TimeZones.ConvertTime(DateTime.UtcNow, TimeZoneInfo.Utc, PublicApi.TimeZones.GetTimeZone(UserRequestState.GetInstance().TimeZoneId));
 			return new ListItem(now.ToString(patterns[index - 1]), patterns[index - 1]);
 		}
 
@@ -55,7 +55,7 @@ namespace Valbeto.Evolution.ControlPanel.Controls
 	{
 		protected override void OnInit(EventArgs e)
 		{
-			DateTime now = PublicApi.TimeZones.ConvertTime(DateTime.Now, TimeZoneInfo.Utc, PublicApi.TimeZones.GetTimeZone(UserRequestState.GetInstance().TimeZoneId));
+			DateTime now = PublicApi.TimeZones.ConvertTime(DateTime.UtcNow, TimeZoneInfo.Utc, PublicApi.TimeZones.GetTimeZone(UserRequestState.GetInstance().TimeZoneId));
 			foreach (string pattern in CultureInfo.GetCultureInfo(PublicApi.Globalization.DefaultLanguage).DateTimeFormat.GetAllDateTimePatterns('t'))
 				Items.Add(new ListItem(now.ToString(pattern), pattern));
 			base.OnInit(e);

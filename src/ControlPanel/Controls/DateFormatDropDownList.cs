@@ -50,7 +50,7 @@ namespace Valbeto.Evolution.ControlPanel.Controls
 				    {
 				        // Each item shows the current time in the requesting user's time zone
 				        // formatted with the pattern, and the pattern itself is the value.
-				        _items.Add(new ListItem(PublicApi.TimeZones.ConvertTime(DateTime.Now, TimeZoneInfo.Utc, PublicApi.TimeZones.GetTimeZone(UserRequestState.GetInstance().TimeZoneId)).ToString(pattern), pattern));
+				        _items.Add(new ListItem(PublicApi.TimeZones.ConvertTime(DateTime.UtcNow, TimeZoneInfo.Utc, PublicApi.TimeZones.GetTimeZone(UserRequestState.GetInstance().TimeZoneId)).ToString(pattern), pattern));
 				    }
 
 				    ListItem li;

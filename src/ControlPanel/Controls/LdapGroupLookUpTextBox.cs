@@ -24,15 +24,17 @@ namespace Valbeto.Evolution.ControlPanel.Controls
             get { return WrappedControl as LookUpTextBox; }
         }
 
+        string _rawValue = null;
+
         /// <summary>
-        /// The delimited raw value posted by the lookup box; this is the property checked by
-        /// validation.
+        /// The delimited raw value posted by the lookup box, or the one that
+        /// SetLookUpTextBoxValues set; this is the property checked by validation.
         /// </summary>
         public string RawValue
         {
             get
             {
-                return Request.Form[this.LookUpTextBox.UniqueID + "_rawValue"];
+                return _rawValue ?? Request.Form[this.LookUpTextBox.UniqueID + "_rawValue"];
             }
         }
 
@@ -187,10 +189,10 @@ namespace Valbeto.Evolution.ControlPanel.Controls
 
         protected void SetLookUpTextBoxValues<T>(List<T> values, string prefix, Func<T, string> getIdFromValue, Func<T, string> getSuggestedHtml, Func<T, string> getSelectedHtml)
         {
-            // Joins the ids with the box's delimiter and places the result in the posted raw
-            // value.
+            // Joins the ids with the box's delimiter and places the result in the raw value; the
+            // posted form is read-only.
             string rawString = common.TextFormatter.Join(values.ConvertAll(value => getIdFromValue(value)).ToArray(), this.LookUpTextBox.ValueDelimiter.ToString());
-            Page.Request.Form[this.LookUpTextBox.UniqueID + "_rawValue"] = rawString;
+            _rawValue = rawString;
 
             ClientScriptInclude include = ControlPanelLookUpTextBoxHelper.CreateLookUpTextBoxHelpersScriptInclude(this.LookUpTextBox.SourceName, this.LookUpTextBox.GetType(), Page);
 
