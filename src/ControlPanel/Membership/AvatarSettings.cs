@@ -141,7 +141,7 @@ namespace Valbeto.Evolution.ControlPanel.Membership
                             int avatarCurrentHeight, avatarCurrentWidth;
                             // Regenerates each selectable avatar at the new square size and saves
                             // it as PNG over the same path.
-                            var bitmap = ThumbnailUtility.CreateThumbnail(filePath, requestAvatarMaxHeight, requestAvatarMaxHeight, requestAvatarMaxHeight, requestAvatarMaxHeight, out avatarCurrentHeight, out avatarCurrentWidth);
+                            using(var bitmap = ThumbnailUtility.CreateThumbnail(filePath, requestAvatarMaxHeight, requestAvatarMaxHeight, requestAvatarMaxHeight, requestAvatarMaxHeight, out avatarCurrentHeight, out avatarCurrentWidth))
                             using(MemoryStream memoryStream = new MemoryStream())
                             {
                                 bitmap.Save(memoryStream, System.Drawing.Imaging.ImageFormat.Png);

@@ -60,8 +60,10 @@ namespace Valbeto.Evolution.ControlPanel.Membership
                 UserProfileField field = GetUserProfileField();
                 Name.Text = field.Name;
                 InternalName.Text = field.InternalName;
-                // The original internal name is kept across postbacks.
+                // The original internal name is kept across postbacks; view state is not tracked
+                // yet in OnInit, so the item is marked to be saved.
                 ViewState["originalInternalName"] = field.InternalName;
+                ViewState.SetItemDirty("originalInternalName", true);
                 FieldType.SelectedIndex = FieldType.Items.IndexOf(FieldType.Items.FindByValue(((int)field.FieldType).ToString()));
                 IsSearchable.Value = field.IsSearchable;
 
