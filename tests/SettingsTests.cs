@@ -67,6 +67,47 @@ namespace Valbeto.Evolution.Tests
             Assert.Equal("A & B <c>", (string)Newtonsoft.Json.Linq.JObject.Parse(site.Get("Rest/info.ashx"))["Info"]["SiteName"]);
         }
 
+        // Sets elements of the stored site settings, which a save of the setup page has written.
+        static void SetSiteSettings(params string[] namesAndValues)
+        {
+            string path = Path.Combine(Environment.GetEnvironmentVariable("SITE_ROOT"), "App_Data", "SiteSettings.xml");
+            var document = System.Xml.Linq.XDocument.Load(path);
+            for (int i = 0; i < namesAndValues.Length; i += 2)
+                document.Root.Element(namesAndValues[i]).Value = namesAndValues[i + 1];
+            document.Save(path);
+        }
+
+        [Fact]
+        public void TermsDateIsTranslatedOnceAndItsOriginalKeptAcrossSaves()
+        {
+            var site = Site.Admin();
+            const string path = "ControlPanel/Settings/SettingsSetup.aspx";
+            var save = new Dictionary<string, string> { { Body + "SaveButton", "Save" } };
+            site.PostBack(path, site.Get(path), save);
+            SetSiteSettings("DatabaseTimeOffset", "24", "TermsOfServiceUrl", "http://example.org/terms", "TermsOfServiceLastUpdatedDate", "2026-01-01T00:00:00", "TermsOfServiceLastUpdatedDateOriginal", "2026-01-01");
+            try
+            {
+                // the button shows the translated original; a click on it and the saves after it
+                // store that date, translated once
+                string html = site.Get(path);
+                Assert.Contains(">2026-01-02</a>", html);
+                html = site.PostBack(path, html, new Dictionary<string, string>(), Body + "TermsOfServiceLastUpdatedDateButton");
+                for (int i = 0; i < 3; i++)
+                {
+                    site.PostBack(path, html, save);
+                    string stored = File.ReadAllText(Path.Combine(Environment.GetEnvironmentVariable("SITE_ROOT"), "App_Data", "SiteSettings.xml"));
+                    Assert.Contains("<TermsOfServiceLastUpdatedDate>2026-01-02T00:00:00<", stored);
+                    html = site.Get(path);
+                    Assert.DoesNotContain("last updated on the date below", html);
+                }
+            }
+            finally
+            {
+                SetSiteSettings("DatabaseTimeOffset", "0", "TermsOfServiceUrl", "");
+                site.Get(path);
+            }
+        }
+
         [Fact]
         public void AdvancedConfigurationSavesAndRefusesANonNumericFeedLimit()
         {

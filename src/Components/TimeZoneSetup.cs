@@ -7,7 +7,6 @@ namespace Valbeto.Evolution.Components
     /// </summary>
     public static class TimeZoneSetup
     {
-        [ThreadStatic]
         static int databaseTimeOffSet;
 
         public static int DatabaseTimeOffSet

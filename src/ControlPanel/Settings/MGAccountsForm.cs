@@ -31,6 +31,7 @@ namespace Valbeto.Evolution.ControlPanel.Settings
 
         override protected void OnInit(EventArgs e)
         {
+            base.OnInit(e);
             SaveButton.Click += new EventHandler(this.SaveButton_Click);
 
             BreadCrumbs = new string[][]

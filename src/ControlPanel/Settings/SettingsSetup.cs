@@ -82,6 +82,7 @@ namespace Valbeto.Evolution.ControlPanel.Settings
 
             TermsOfServiceUrl.Text = settings.TermsOfServiceUrl;
             TermsOfServiceLastUpdatedDateButton.Text = string.Format(ResourceManager.GetString("ControlPanel_TermsOfServiceLastUpdatedDate_ChangeButton"), originalTOSLastUpdatedDate.ToString(TimeZoneSetup.FormatDateTime, System.Threading.Thread.CurrentThread.CurrentUICulture.DateTimeFormat));
+            TermsOfServiceLastUpdatedDateButton.CommandArgument = originalTOSLastUpdatedDate.ToString("o");
 
             PrivacyPolicyUrl.Text = settings.PrivacyPolicyUrl;
 
@@ -119,10 +120,9 @@ namespace Valbeto.Evolution.ControlPanel.Settings
 
             // IndexOf returns -1 when the stored id is not in the list.
             Timezone.SelectedIndex = Timezone.Items.IndexOf(Timezone.Items.FindByValue(settings.DefaultTimezoneId));
-            // When the stored id is missing, fall back to the id itself, or to the server's local
-            // zone when it is null.
+            // When the stored id is missing, fall back to the server's local zone, if it is listed.
             if (Timezone.SelectedIndex == -1)
-                Timezone.SelectedValue = settings.DefaultTimezoneId ?? TimeZoneInfo.Local.Id;
+                Utility.SetSelectedValue(Timezone, TimeZoneInfo.Local.Id);
 
             DateFormat.SelectedFormat = settings.DefaultShortDateFormat;
             TimeFormat.SelectedFormat = settings.DefaultTimeFormat;
@@ -166,12 +166,12 @@ namespace Valbeto.Evolution.ControlPanel.Settings
             settings.SiteName = Server.HtmlEncode(SiteName.Text.Trim());
             settings.Description = Server.HtmlEncode(SiteDescription.Text.Trim());
             settings.TermsOfServiceUrl = TermsOfServiceUrl.Text.Trim();
-            // When the panel is visible, the new date is parsed from the button text; otherwise it
-            // is recomputed from the stored original.
-            settings.TermsOfServiceLastUpdatedDate = (bool)ViewState["ShowTOSLastUpdatedDate"] == true ? TimeZoneSetup.GetTranslatedSafeTime(DateTime.Parse(TermsOfServiceLastUpdatedDateButton.Text)) : TimeZoneSetup.GetTranslatedSafeTime(DateTime.Parse(settings.TermsOfServiceLastUpdatedDateOriginal));
+            // When the panel is visible, the new date is the button's, which is already translated;
+            // otherwise it is recomputed from the stored original.
+            settings.TermsOfServiceLastUpdatedDate = (bool)ViewState["ShowTOSLastUpdatedDate"] == true ? DateTime.Parse(TermsOfServiceLastUpdatedDateButton.CommandArgument) : TimeZoneSetup.GetTranslatedSafeTime(DateTime.Parse(settings.TermsOfServiceLastUpdatedDateOriginal));
             // The original is kept while a custom date is shown; otherwise it is reset to the date
-            // just computed.
-            settings.TermsOfServiceLastUpdatedDateOriginal = (bool)ViewState["ShowTOSLastUpdatedDate"] == true ? settings.TermsOfServiceLastUpdatedDateOriginal : settings.TermsOfServiceLastUpdatedDate.ToString();
+            // just computed, less the offset that translated it.
+            settings.TermsOfServiceLastUpdatedDateOriginal = (bool)ViewState["ShowTOSLastUpdatedDate"] == true ? settings.TermsOfServiceLastUpdatedDateOriginal : settings.TermsOfServiceLastUpdatedDate.AddHours(-TimeZoneSetup.DatabaseTimeOffSet).ToString();
 
             settings.PrivacyPolicyUrl = PrivacyPolicyUrl.Text.Trim();
             settings.DefaultCulture = DefaultLanguage.SelectedValue == String.Empty ? String.Empty : DefaultLanguage.SelectedValue;
