@@ -86,6 +86,8 @@ namespace Valbeto.Evolution.Tests
             Assert.Equal("This user name is reserved.", (string)Validate("IsUsernameAvailable", new { username = "Admin" })["Message"]);
             Assert.Equal("User names may hold only letters, digits, spaces and _ - . @", (string)Validate("IsUsernameAvailable", new { username = "a<b" })["Message"]);
             Assert.Equal("The name gardening NEWS is already taken.", (string)Validate("IsMailingListNameAvailable", new { mailingListName = "gardening NEWS", existingMailingListId = "" })["Message"]);
+            // an edited list keeps its own name
+            Assert.True((bool)Validate("IsMailingListNameAvailable", new { mailingListName = "Announcements", existingMailingListId = "1" })["IsValid"]);
         }
 
         [Fact]

@@ -47,14 +47,14 @@ namespace Valbeto.Evolution.Web.Utility
         [WebMethod]
         public ValidationResult IsMailingListNameAvailable(string mailingListName, string existingMailingListId)
         {
-            var listExists = MailingLists.Get(new MailingListsGetOptions
+            var existingList = MailingLists.Get(new MailingListsGetOptions
             {
                 Name = mailingListName,
                 PageSize = 1
-            }).Any();
-            // A taken name passes only when it equals existingMailingListId case-insensitively, so
-            // an edited list can keep its own name.
-            if (listExists && !string.Equals(mailingListName, existingMailingListId, StringComparison.InvariantCultureIgnoreCase))
+            }).FirstOrDefault();
+            // A taken name passes only when the list that holds it has the id existingMailingListId,
+            // so an edited list can keep its own name.
+            if (existingList != null && !string.Equals(existingList.Id.ToString(), existingMailingListId, StringComparison.InvariantCultureIgnoreCase))
             {
                 return new ValidationResult
                             {

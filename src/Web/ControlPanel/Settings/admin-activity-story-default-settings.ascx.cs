@@ -19,11 +19,11 @@ namespace Valbeto.Evolution.Web.ControlPanel.Settings
             {
                 var allPreferences = PublicApi.Activities.GetStyles("*");
                 // A null style list leaves the repeater unbound, and base.OnLoad still runs.
-                if (allPreferences == null)
-                    return;
-
-                PreferencesRepeater.DataSource = allPreferences;
-                PreferencesRepeater.DataBind();
+                if (allPreferences != null)
+                {
+                    PreferencesRepeater.DataSource = allPreferences;
+                    PreferencesRepeater.DataBind();
+                }
             }
 
             base.OnLoad(e);
