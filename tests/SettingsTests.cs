@@ -67,14 +67,15 @@ namespace Valbeto.Evolution.Tests
             Assert.Equal("A & B <c>", (string)Newtonsoft.Json.Linq.JObject.Parse(site.Get("Rest/info.ashx"))["Info"]["SiteName"]);
         }
 
+        static readonly string SiteSettingsPath = Path.Combine(Environment.GetEnvironmentVariable("SITE_ROOT") ?? "", "App_Data", "SiteSettings.xml");
+
         // Sets elements of the stored site settings, which a save of the setup page has written.
         static void SetSiteSettings(params string[] namesAndValues)
         {
-            string path = Path.Combine(Environment.GetEnvironmentVariable("SITE_ROOT"), "App_Data", "SiteSettings.xml");
-            var document = System.Xml.Linq.XDocument.Load(path);
+            var document = System.Xml.Linq.XDocument.Load(SiteSettingsPath);
             for (int i = 0; i < namesAndValues.Length; i += 2)
                 document.Root.Element(namesAndValues[i]).Value = namesAndValues[i + 1];
-            document.Save(path);
+            document.Save(SiteSettingsPath);
         }
 
         [Fact]
@@ -95,8 +96,7 @@ namespace Valbeto.Evolution.Tests
                 for (int i = 0; i < 3; i++)
                 {
                     site.PostBack(path, html, save);
-                    string stored = File.ReadAllText(Path.Combine(Environment.GetEnvironmentVariable("SITE_ROOT"), "App_Data", "SiteSettings.xml"));
-                    Assert.Contains("<TermsOfServiceLastUpdatedDate>2026-01-02T00:00:00<", stored);
+                    Assert.Contains("<TermsOfServiceLastUpdatedDate>2026-01-02T00:00:00<", File.ReadAllText(SiteSettingsPath));
                     html = site.Get(path);
                     Assert.DoesNotContain("last updated on the date below", html);
                 }
