@@ -15,28 +15,28 @@ namespace Valbeto.Evolution.ControlPanel.Controls
         protected string SelectedNavItemQueryStringKey = "cps_mi1";
         protected override void OnInit(EventArgs e)
         {
-            object value = ApiContext.Instance.Context.Items["CurrentTab"];
-            if (value != null)
+            object currentTab = ApiContext.Instance.Context.Items["CurrentTab"];
+            if (currentTab != null)
             {
-                this.SelectedTab = value as string;
+                this.SelectedTab = currentTab as string;
             }
 
-            object value2 = ApiContext.Instance.Context.Items["CurrentTab2"];
-            if (value2 != null)
+            object currentTab2 = ApiContext.Instance.Context.Items["CurrentTab2"];
+            if (currentTab2 != null)
             {
-                this.SelectedTab2 = value2 as string;
+                this.SelectedTab2 = currentTab2 as string;
             }
 
-            object value3 = ApiContext.Instance.Context.Items["CurrentTab3"];
-            if (value3 != null)
+            object currentTab3 = ApiContext.Instance.Context.Items["CurrentTab3"];
+            if (currentTab3 != null)
             {
-                this.SelectedTab3 = value3 as string;
+                this.SelectedTab3 = currentTab3 as string;
             }
 
-            object value4 = ApiContext.Instance.Context.Items["CurrentNavItem"];
-            if (value4 != null)
+            object currentNavItem = ApiContext.Instance.Context.Items["CurrentNavItem"];
+            if (currentNavItem != null)
             {
-                this.SelectedNavItem = value4 as string;
+                this.SelectedNavItem = currentNavItem as string;
             }
 
         }
