@@ -52,11 +52,11 @@ namespace Valbeto.Evolution.ControlPanel.Settings
                     // is shown in the status message instead of being thrown.
                     Valbeto.Evolution.Configuration.Settings.SystemCurrentSettings = settings;
                     Status.MessageType = StatusMessageType.Success;
-                    ((BaseSettingsPage)Page).BindStatusMessage(Status, "success_saveSettings");
+                    BindStatusMessage(Status, "success_saveSettings");
                 }
                 catch (Exception exception)
                 {
-                    ((BaseSettingsPage)Page).BindStatusMessage(Status, exception);
+                    BindStatusMessage(Status, exception);
                 }
             }
         }

@@ -115,9 +115,7 @@ namespace Valbeto.Evolution.ControlPanel.Controls.Base
 
 		protected string GetResourceString()
 		{
-            var resourceFile = this.ResourceFile;
-            var resourceName = this.ResourceName;
-            return GlobalizationWeb.GetString(resourceFile, resourceName);
+            return GlobalizationWeb.GetString(this.ResourceFile, this.ResourceName);
 		}
 
         #endregion
