@@ -31,7 +31,7 @@ namespace Valbeto.Evolution.ControlPanel.Settings
 	    #endregion
 
         /// <summary>
-        /// Set nowhere in the code shown here.
+        /// Not set by this page.
         /// </summary>
         protected bool IsEmptyPostBack;
 
@@ -74,7 +74,7 @@ namespace Valbeto.Evolution.ControlPanel.Settings
             TimeZoneSetup.DatabaseTimeOffSet = settings.DatabaseTimeOffset;
 
             // DateTime.Parse throws when the stored original date is null or not a parsable date.
-            DateTime originalTOSLastUpdatedDate = TimeZoneSetup.GetTranslatedSafeTime(DateTime.Parse(settings.TermsOfServiceLastUpdatedDateOriginal)); ;
+            DateTime originalTOSLastUpdatedDate = TimeZoneSetup.GetTranslatedSafeTime(DateTime.Parse(settings.TermsOfServiceLastUpdatedDateOriginal));
             // The date panel is shown only when a terms URL exists and the current last-updated
             // date differs from the translated original.
             ViewState["ShowTOSLastUpdatedDate"] = ((settings.TermsOfServiceUrl != null && settings.TermsOfServiceUrl.Length > 0) && settings.TermsOfServiceLastUpdatedDate != originalTOSLastUpdatedDate);
