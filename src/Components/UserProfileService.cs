@@ -8,7 +8,7 @@ namespace Valbeto.Evolution.Components
     {
         IEnumerable<UserProfileField> GetUserFields();
         IEnumerable<UserProfileFieldGroup> GetUserFieldGroups();
-        UserProfileFieldGroup GetUserField(Guid groupId);
+        UserProfileFieldGroup GetUserFieldGroup(Guid groupId);
         void UpdateUserProfileField(UserProfileField field, IEnumerable<IFragmentParameters> choices);
         void UpdateUserProfileFieldGroup(UserProfileFieldGroup group);
     }
@@ -37,7 +37,7 @@ namespace Valbeto.Evolution.Components
             return DataStore.Load<UserProfileStore>(StoreName).Groups;
         }
 
-        public UserProfileFieldGroup GetUserField(Guid groupId)
+        public UserProfileFieldGroup GetUserFieldGroup(Guid groupId)
         {
             return GetUserFieldGroups().FirstOrDefault(g => g.ID == groupId);
         }

@@ -14,7 +14,7 @@ namespace Valbeto.Evolution.ControlPanel.Controls
 
 	public partial class RepeaterPlusNone : Repeater
 	{
-		private ItemsEventArgs _itemsEventhArgs = new ItemsEventArgs();
+		private ItemsEventArgs _itemsEventArgs = new ItemsEventArgs();
 		private ITemplate _noneTemplate = null;
 		
 		#region Template Props
@@ -71,7 +71,7 @@ namespace Valbeto.Evolution.ControlPanel.Controls
 			{
 				if( list.Count > 0 )
 				{
-					OnItemsDataBound( _itemsEventhArgs ); // Fire the items bound event
+					OnItemsDataBound( _itemsEventArgs ); // Fire the items bound event
 				}
 				else
 				{

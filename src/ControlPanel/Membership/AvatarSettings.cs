@@ -106,13 +106,13 @@ namespace Valbeto.Evolution.ControlPanel.Membership
 
             int avatarHeight;
             int avatarWidth;
-            int coverPHotoWidth;
-            int coverPHotoHeight;
+            int coverPhotoWidth;
+            int coverPhotoHeight;
 
             bool heightSuccess = int.TryParse(txtAvatarHeight.Text.Trim(), out avatarHeight);
             bool widthSuccess = int.TryParse(txtAvatarWidth.Text.Trim(), out avatarWidth);
-            bool coverPhotoWidthSuccess = int.TryParse(CoverPhotoWidth.Text.Trim(), out coverPHotoWidth);
-            bool coverPhotoHeightSuccess = int.TryParse(CoverPhotoHeight.Text.Trim(), out coverPHotoHeight);
+            bool coverPhotoWidthSuccess = int.TryParse(CoverPhotoWidth.Text.Trim(), out coverPhotoWidth);
+            bool coverPhotoHeightSuccess = int.TryParse(CoverPhotoHeight.Text.Trim(), out coverPhotoHeight);
 
             // Avatars must be square and 16–500 px; for example 100×100 passes, while 100×120
             // leaves the size unchanged.
@@ -157,9 +157,9 @@ namespace Valbeto.Evolution.ControlPanel.Membership
 
             // Cover photos need a width of 16–500 and a height of 120–500; only the width is
             // stored.
-            if ((coverPhotoWidthSuccess && coverPhotoHeightSuccess) && (coverPHotoWidth >= 16 && coverPHotoHeight >= 120 && coverPHotoHeight <= 500 && coverPHotoWidth <= 500))
+            if ((coverPhotoWidthSuccess && coverPhotoHeightSuccess) && (coverPhotoWidth >= 16 && coverPhotoHeight >= 120 && coverPhotoHeight <= 500 && coverPhotoWidth <= 500))
             {
-                settings.CoverPhotoSize = coverPHotoWidth;
+                settings.CoverPhotoSize = coverPhotoWidth;
             }
 
             Valbeto.Evolution.Configuration.Settings.SystemCurrentSettings = settings;

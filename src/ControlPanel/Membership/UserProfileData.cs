@@ -93,7 +93,7 @@ namespace Valbeto.Evolution.ControlPanel.Membership
                 Guid id = new Guid(groupKey);
 
                 if (id != Guid.Empty)
-                    fieldGroup = UserProfileService.GetUserField(id);
+                    fieldGroup = UserProfileService.GetUserFieldGroup(id);
             }
 
             // Falls back to the first stored group.
@@ -108,7 +108,7 @@ namespace Valbeto.Evolution.ControlPanel.Membership
             // Available fields are all fields not already in the group; token fields are shown by
             // their evaluated text.
             availableFields.SelectableContent = new SelectableBoxCollection<IUserProfileField>(from f in UserProfileService.GetUserFields() where !(from g in fieldGroup.Fields select g.ID).Contains(f.ID) select f, (f) => f is IContentFragmentToken ? ProcessTokens(((IContentFragmentToken)f).Evaluate(null)) : f.Name, (f) => new string[] { f.ID.ToString() });
-            currentFields.SelectableContent = new SelectableBoxCollection<IUserProfileField>(from f in fieldGroup.Fields select f, (f) => f is IContentFragmentToken ? ProcessTokens(((IContentFragmentToken)f).Evaluate(null)) : f.Name, (id) => new string[] { id.ID.ToString() });
+            currentFields.SelectableContent = new SelectableBoxCollection<IUserProfileField>(from f in fieldGroup.Fields select f, (f) => f is IContentFragmentToken ? ProcessTokens(((IContentFragmentToken)f).Evaluate(null)) : f.Name, (f) => new string[] { f.ID.ToString() });
 
             if (isModal)
             {
@@ -139,7 +139,7 @@ namespace Valbeto.Evolution.ControlPanel.Membership
                     // The posted key assumes the control sits under "ctl00$body$".
                     var selectedIDs = Serialization.SimpleJsonConvert.DeserializeObject<Guid[]>(Request.Form["ctl00$body$" + currentFields.ID]);
 
-                    fieldGroup = UserProfileService.GetUserField(fieldGroup.ID);
+                    fieldGroup = UserProfileService.GetUserFieldGroup(fieldGroup.ID);
                     // Fields that were not posted are removed first, then every posted id is
                     // added.
                     foreach (var fieldID in (from f in fieldGroup.Fields where !selectedIDs.Contains(f.ID) select f.ID).ToArray())
@@ -169,8 +169,8 @@ namespace Valbeto.Evolution.ControlPanel.Membership
         {
             yield return fieldGroup;
 
-            foreach (var x in from g in UserProfileService.GetUserFieldGroups() where g.ID != fieldGroup.ID select g)
-                yield return x;
+            foreach (var group in from g in UserProfileService.GetUserFieldGroups() where g.ID != fieldGroup.ID select g)
+                yield return group;
         }
 
         /// <summary>

@@ -145,8 +145,8 @@ namespace Valbeto.Evolution.Web.Utility
             var result = new ValidationResult { IsValid = false };
 
             // A returned id means the name is already used under this parent group.
-            int? newGroupId = PublicApi.Groups.CheckAvailability(groupName, parentGroupId);
-            if (newGroupId.HasValue)
+            int? existingGroupId = PublicApi.Groups.CheckAvailability(groupName, parentGroupId);
+            if (existingGroupId.HasValue)
             {
                 result.Message = GlobalizationWeb.GetString("CP_NewGroup", "groupnametaken");
             }
@@ -165,8 +165,8 @@ namespace Valbeto.Evolution.Web.Utility
             var result = new ValidationResult { IsValid = false };
 
             // A returned value means a page with this name already exists in this wiki context.
-            var newGroupId = PublicApi.WikiPages.CheckPageNameAvailability(pageName, wikiId, pageId, parentPageId);
-            if (newGroupId.HasValue)
+            var existingPageId = PublicApi.WikiPages.CheckPageNameAvailability(pageName, wikiId, pageId, parentPageId);
+            if (existingPageId.HasValue)
             {
                 result.Message = GlobalizationWeb.GetString("WikiPageName", "nametaken");
             }

@@ -69,10 +69,10 @@ namespace Valbeto.Evolution.ControlPanel.Controls.Base
 		/// </summary>
 		protected override void RenderContents( HtmlTextWriter writer)
 		{
-			string rt = GlobalizationWeb.GetString(this.ResourceFile, this.ResourceName);
+			string text = GlobalizationWeb.GetString(this.ResourceFile, this.ResourceName);
 
             // The string is written unencoded, so resource text may hold markup.
-            writer.Write(rt);
+            writer.Write(text);
 		}
 
         
